@@ -1,0 +1,78 @@
+using UnityEngine;
+
+namespace VELVADOR
+{
+    /// <summary>
+    /// Sends scene, race, button and purchase events to analytics when IsEnabled is set and
+    /// Analytics.gua exists; otherwise calls do nothing.
+    /// </summary>
+    public class AnaliticsBehaviour : MonoBehaviour
+    {
+        TorviMex.Racing.RaceGameDatabase Database;
+
+        public bool IsEnabled = false;
+
+        private void Awake()
+        {
+            if (Database == null)
+            {
+                // Loads from a Resources folder; if the asset is missing Database stays null and
+                // GetCurrentLevelName fails.
+                Database = (TorviMex.Racing.RaceGameDatabase)Resources.Load("RaceGameDatabase");
+            }
+        }
+
+        void Start()
+        {
+            SendEventToAnalitics("In Scene: ", Application.loadedLevelName);
+        }
+
+        void SendEventToAnalitics(string catorgory, string action)
+        {
+            if (!IsEnabled || Analytics.gua == null) return;
+            // No label is sent, and -1 is passed as the value.
+            Analytics.gua.sendEventHit(catorgory, action, null, -1);
+        }
+
+        string GetCurrentLevelName()
+        {
+            // Loaded again here because race events can arrive before this object's Awake.
+            if (Database == null)
+                Database = (TorviMex.Racing.RaceGameDatabase)Resources.Load("RaceGameDatabase");
+            // The LevelConfig of the current race must be a LevelConfig, or the cast throws.
+            return ((TorviMex.Core.LevelConfig)Database.RaceInformation.LevelConfig).LevelName;
+        }
+
+        /* === events === */
+
+        public void RaceStart()
+        {
+            SendEventToAnalitics("Level: " + GetCurrentLevelName(), "Start");
+        }
+
+        public void RaceLost()
+        {
+            SendEventToAnalitics("Level: " + GetCurrentLevelName(), "Lost");
+        }
+
+        public void RaceWon()
+        {
+            SendEventToAnalitics("Level: " + GetCurrentLevelName(), "Won");
+        }
+
+        public void PlayerBusted()
+        {
+            SendEventToAnalitics("Level: " + GetCurrentLevelName(), "Busted");
+        }
+
+        public void PlayerPressedButton(string where, string buttonType)
+        {
+            SendEventToAnalitics("Button: " + where, buttonType);
+        }
+
+        public void PlayerSuccesFullyBuyed(string what)
+        {
+            SendEventToAnalitics("Buyed: ", what);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace VELVADOR.NFS
+{
+    public class OptionsPanel : BasePanel
+    {
+        public override void UpdatePanel()
+        {
+        }
+    }
+}
