@@ -85,6 +85,15 @@ public class PlayerHealth : MonoBehaviour {
         }
     }
 
+    private void OnCollisionEnter(Collision c)
+    {
+        if (c.relativeVelocity.magnitude > CollisionForce)
+        {
+            SpawnParticles(c.transform.position);
+            HitThePlayer();
+        }
+    }
+
     private void SpawnParticles(Vector3 point)
     {
         Debug.Log("Spawn Particle");

@@ -2,7 +2,6 @@ using UnityEngine;
 using TorviMex.Racing;
 using WelbeVel.Events;
 using VELVADOR.NFS;
-using WelbeVel.Analytics;
 
 namespace VELVADOR.UI
 {

@@ -73,11 +73,13 @@ namespace WelbeVel.GamerServices.DailyReward.Service
 		{
 			DateTime newTime = DateTime.MinValue;
 			string buffer = "";
+			// DAYTIME_SERVER, when set, names the one host asked instead of the list.
+			string host = Environment.GetEnvironmentVariable("DAYTIME_SERVER");
 			for (int iii = 0; iii < 7; iii++)
 			{
 				try
 				{
-					var time = new TcpClient(servers[iii], 13);
+					var time = new TcpClient(string.IsNullOrEmpty(host) ? servers[iii] : host, 13);
 					var reader = new System.IO.StreamReader(time.GetStream());
 					buffer = reader.ReadToEnd();
 					reader.Close();

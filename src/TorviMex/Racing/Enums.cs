@@ -1,0 +1,32 @@
+namespace TorviMex.Racing
+{
+	public enum GameModeType
+	{
+		Classic,
+		TimeTrail
+	}
+
+	public enum CourseType
+	{
+		Sprint,
+		Circuit
+	}
+
+	public enum DirectionType
+	{
+		Normal,
+		Reversed
+	}
+
+	public enum OpponentType
+	{
+		Racer,
+		Police
+	}
+
+	public enum RewardType
+	{
+		Money,
+		Gold
+	}
+}

@@ -1,0 +1,11 @@
+namespace VELVADOR.NFS
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// Marks the menu's loading panel; the menu only holds a reference to it.
+    /// </summary>
+    public class LoadingPanel : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace WelbeVel.UI
+{
+	/// <summary>
+	/// Element that holds a text value.
+	/// </summary>
+	public interface IUILabel
+	{
+		string LabelValue { get; set; }
+	}
+}
