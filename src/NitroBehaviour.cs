@@ -23,7 +23,7 @@ public class NitroBehaviour : MonoBehaviour
         NitroLeft = NitroLevel;
     }
 
-    void Update()
+    void FixedUpdate()
     {
         bool isUsing = isPushed && NitroLeft > 0f;
         if (isUsing)
