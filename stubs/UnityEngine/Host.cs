@@ -267,14 +267,7 @@ namespace UnityEngine
 
         private static void EndOfFrame()
         {
-            for (int i = 0; i < destroyQueue.Count; i++)
-            {
-                if (Time.time < destroyQueue[i].Value - 1e-4f) continue;
-                Object o = destroyQueue[i].Key;
-                destroyQueue.RemoveAt(i--);
-                DestroyNow(o);
-            }
-            Purge();
+            DestroyDue();
             if (PendingScene == null) return;
             string scene = PendingScene;
             PendingScene = null;
@@ -283,6 +276,20 @@ namespace UnityEngine
             Application.loadedLevelName = scene;
             if (SceneManager.Builders.TryGetValue(scene, out Action build)) Build(build);
             else Debug.LogError("Scene '" + scene + "' couldn't be loaded because it has not been registered.");
+            // What the new scene destroyed in Awake is gone before any Start, as in Unity.
+            DestroyDue();
+        }
+
+        private static void DestroyDue()
+        {
+            for (int i = 0; i < destroyQueue.Count; i++)
+            {
+                if (Time.time < destroyQueue[i].Value - 1e-4f) continue;
+                Object o = destroyQueue[i].Key;
+                destroyQueue.RemoveAt(i--);
+                DestroyNow(o);
+            }
+            Purge();
         }
 
         /// <summary>Destroys an object (a GameObject with its children) at once, with OnDisable and OnDestroy.</summary>

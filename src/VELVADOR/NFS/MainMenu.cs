@@ -204,6 +204,7 @@ namespace VELVADOR.NFS
             Panels[(int)MainMenu.PanelType.GARAGE].HidePanel();
             Panels[(int)MainMenu.PanelType.STORE].HidePanel();
             Panels[3].HidePanel();
+            Panels[4].HidePanel();
 
             ChangeAllBtnsColor();
         }

@@ -31,6 +31,9 @@ public class MainMenu : WelbeVel.UI.BaseMenu {
             // Only used when no database was assigned in the inspector.
             Database = (RaceGameDatabase)Resources.Load("RaceGameDatabase");
         }
+        Database.UnlockFirstLevel();
+        Database.GameProgressConfig.Load();
+        Database.Cars.Load();
 
         // NEW SESSION (NOT A INTERNAL APPLICATION REFRESH)
         if (!NewSession)
