@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Example;
 using TorviMex.Racing;
 using UnityEngine;
 using Xunit;
@@ -16,6 +17,12 @@ namespace Game.Tests
     {
         protected readonly RaceGameDatabase Database;
 
+        static GameTest()
+        {
+            // The host's prefabs are registered before the database first loads, as in the example.
+            Prefabs.Register();
+        }
+
         protected GameTest()
         {
             PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-tests-prefs.json");
@@ -24,6 +31,29 @@ namespace Game.Tests
             Database = Resources.Load<RaceGameDatabase>("RaceGameDatabase");
             Database.GameProgressConfig.Load();
             Database.Cars.Load();
+        }
+
+        /// <summary>
+        /// Plays the example from its first scene with the given commands, one a line, and returns
+        /// what it printed.
+        /// </summary>
+        protected static string Play(string commands)
+        {
+            TextReader stdin = Console.In;
+            TextWriter stdout = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetIn(new StringReader(commands));
+            Console.SetOut(output);
+            try
+            {
+                Program.Main();
+            }
+            finally
+            {
+                Console.SetIn(stdin);
+                Console.SetOut(stdout);
+            }
+            return output.ToString();
         }
 
         /// <summary>Runs frames for the given game time.</summary>
