@@ -49,7 +49,7 @@ namespace Example
             var monetization = (MonetizationDatabase)Resources.Load("MonetizationDatabase");
 
             // Music (kept across scenes by CarAudio itself) and the sound switch.
-            Ui.Add<CarAudio>(Ui.Obj("Music"));
+            Music();
             var sounds = Ui.Add<OverAllSounds>(Ui.Obj("Sounds"));
 
             // The rating window wakes before the menu, which asks it in Awake.
@@ -62,8 +62,13 @@ namespace Example
             ratingView.Never_Button = Btn("Never", ratingGroup.gameObject, "Never");
 
             Store store = Services(monetization);
-            // Not automatic: nothing in the game starts this timer.
-            Ui.Add<VELVADOR.NFS.Timer>(Ui.Obj("Timer")).UNIQUE_ID = 1;
+            // Starts by itself (Automatic) and fills its bar; it keeps its progress while the scene is left.
+            var timer = Ui.Add<VELVADOR.NFS.Timer>(Ui.Obj("Timer"));
+            timer.UNIQUE_ID = 1;
+            timer.Automatic = true;
+            timer.TotalTime_Automatic = 10f;
+            timer.TimerBar = Ui.Add<Slider>(Ui.Obj("TimerBar", timer.gameObject));
+            timer.TimerImage = Ui.Fill("TimerFill", timer.gameObject);
 
             GameObject carSpot = Ui.Obj("CarSpot");
             Ui.Add<CarSpot>(carSpot);
@@ -118,12 +123,12 @@ namespace Example
             Send("VolumeUp", settings, "Volume +", UIAction.UpDown, VolumeUpDownID).UpDown = UIUpDown.Increment;
 
             // The bottom bar with the panel buttons and the upgrade bar that replaces it.
-            GameObject bottomBar = Bar(AnimateBar.BottomBarName, canvas, 0f);
+            GameObject bottomBar = Bar(AnimateBar.BottomBarName, canvas, true);
             Button race = Send("Race", bottomBar, "Race", UIAction.SwitchPanel, 2).GetComponent<Button>();
             Ui.Add<AnimateContinueButton>(race.gameObject).target = race.GetComponent<RectTransform>();
             Send("Store", bottomBar, "Store", UIAction.SwitchPanel, 4);
             Send("Settings", bottomBar, "Settings", UIAction.SwitchPanel, 5);
-            GameObject upgradeBar = Bar(AnimateBar.UpgradeBarName, canvas, -100f);
+            GameObject upgradeBar = Bar(AnimateBar.UpgradeBarName, canvas, false);
             info.AccelerationPriceLabel = UpgradePrice("EnginePrice", upgradeBar, UpgradePriceID);
             info.SpeedPriceLabel = UpgradePrice("SpeedPrice", upgradeBar, UpgradePriceID + 1);
             info.NitroPriceLaebel = UpgradePrice("NitroPrice", upgradeBar, UpgradePriceID + 2);
@@ -153,6 +158,14 @@ namespace Example
             cameraRotate.OrbitClass = orbit;
             cameraRotate.LensFlareMat = new Material();
             cameraRotate.LensFlareMat.SetColor("_TintColor", new Color(1f, 1f, 1f, 0.5f));
+        }
+
+        /// <summary>The menu music: a song that plays from the start, under CarAudio, which sets its volume.</summary>
+        internal static void Music()
+        {
+            AudioSource song = Ui.Add<AudioSource>(Ui.Obj("Music"));
+            song.clip = Prefabs.Clip("MenuMusic");
+            Ui.Add<CarAudio>(song.gameObject);
         }
 
         /// <summary>A Button with a label Text child of the same name.</summary>
@@ -194,13 +207,17 @@ namespace Example
             return panel.Container;
         }
 
-        /// <summary>A bar AnimateBar slides in when a bar action names it; it starts at y.</summary>
-        private static GameObject Bar(string name, GameObject parent, float y)
+        /// <summary>
+        /// A bar AnimateBar slides in at the screen's bottom edge when a bar action names it, and
+        /// 100 lower, off the screen, otherwise; it starts shown or hidden.
+        /// </summary>
+        private static GameObject Bar(string name, GameObject parent, bool shown)
         {
             GameObject bar = Ui.Obj(name, parent);
             var animate = Ui.Add<AnimateBar>(bar);
             animate.BarTarget = Ui.Add<RectTransform>(bar);
-            animate.BarTarget.localPosition = new Vector3(0f, y, 0f);
+            animate.DefaultPos = new Vector3(0f, 40f - Screen.height / 2f, 0f);
+            animate.BarTarget.localPosition = animate.DefaultPos - new Vector3(0f, shown ? 0f : 100f, 0f);
             animate.Action = UIAction.CustomAction;
             animate.ID = BarActionID;
             return bar;
@@ -267,17 +284,18 @@ namespace Example
             info.CarPrice = Ui.Text("CarPrice", go);
             info.CoinImage = Ui.Image("PriceCoin", go);
             info.LockImage = Ui.Image("Lock", go);
+            info.LockImage.sprite = Ui.Sprite("Locked");
             info.DisabledCarPlane = Ui.Obj("DisabledCar", go);
             info.AccelerationText = Ui.Text("Acceleration", go);
             info.TopSpeedText = Ui.Text("TopSpeed", go);
             info.NitroPowerText = Ui.Text("Nitro", go);
-            info.AccelerationSlider = Ui.Image("AccelerationBar", go);
+            info.AccelerationSlider = Ui.Fill("AccelerationBar", go);
             info.AccelerationSliderPositiveValue = Ui.Image("AccelerationBarUp", go);
             info.AccelerationSliderNegativeValue = Ui.Image("AccelerationBarDown", go);
-            info.TopSpeedSlider = Ui.Image("TopSpeedBar", go);
+            info.TopSpeedSlider = Ui.Fill("TopSpeedBar", go);
             info.TopSpeedSliderPositiveValue = Ui.Image("TopSpeedBarUp", go);
             info.TopSpeedSliderNegativeValue = Ui.Image("TopSpeedBarDown", go);
-            info.NitroPowerSlider = Ui.Image("NitroBar", go);
+            info.NitroPowerSlider = Ui.Fill("NitroBar", go);
             info.NitroPowerSliderPositiveValue = Ui.Image("NitroBarUp", go);
             info.NitroPowerSliderNegativeValue = Ui.Image("NitroBarDown", go);
             info.UpgradeButton = Btn("Upgrade", go, "Upgrade");
@@ -303,6 +321,8 @@ namespace Example
                 group.Config = groups[g];
                 group.LevelGroupImage = button.image;
                 group.LevelGroupName = button.GetComponentInChildren<Text>(true);
+                group.UnlockedImage = Ui.Sprite("Unlocked");
+                group.LockedImage = Ui.Sprite("Locked");
                 foreach (RaceLevelConfig level in groups[g].Levels)
                     Level(list, level, ++number);
             }
@@ -316,7 +336,7 @@ namespace Example
             level.Config = config;
             level.LevelName = Ui.Text("Level" + number, go);
             level.PlayButton = Btn("Play" + number, go, "Play");
-            level.StarsFilled = new[] { Ui.Image("Star" + number + "a", go), Ui.Image("Star" + number + "b", go), Ui.Image("Star" + number + "c", go) };
+            level.StarsFilled = new[] { Ui.Fill("Star" + number + "a", go), Ui.Fill("Star" + number + "b", go), Ui.Fill("Star" + number + "c", go) };
             return level;
         }
 
@@ -327,7 +347,8 @@ namespace Example
             Ui.Add<Analytics>(go);
             var analytics = Ui.Add<AnaliticsBehaviour>(go);
             analytics.IsEnabled = true;
-            Ui.Add<UnibillerManager>(go);
+            // DEBUG logs the billing's answers (ready, cancelled, purchased).
+            Ui.Add<UnibillerManager>(go).DEBUG = true;
             var store = Ui.Add<Store>(go);
             store.superSonic = Ui.Add<SuperSonicBehaviour>(go);
             store.analitics = analytics;

@@ -24,7 +24,7 @@ namespace Example
             var database = (RaceGameDatabase)Resources.Load("RaceGameDatabase");
             var monetization = (MonetizationDatabase)Resources.Load("MonetizationDatabase");
 
-            Ui.Add<CarAudio>(Ui.Obj("Music"));
+            Music();
             var sounds = Ui.Add<OverAllSounds>(Ui.Obj("Sounds"));
             Store store = Services(monetization);
 

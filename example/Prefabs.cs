@@ -47,20 +47,28 @@ namespace Example
             return new AudioClip { name = name };
         }
 
-        /// <summary>The player's car; PlayerHelper comes last as it reads the others in Awake.</summary>
+        /// <summary>The player's car.</summary>
         private static GameObject PlayerCar(string name)
         {
             GameObject car = Car(name, "Player");
             Ui.Add<RCCCarControllerV2>(car);
             Ui.Add<NitroBehaviour>(car);
+            // PlayerHelper wakes before AdvancedAudio: it sets up the engine's channels, which
+            // AdvancedAudio's Awake then hands to the RPM levels.
+            Ui.Add<PlayerHelper>(car);
             EngineSound(Ui.Add<AdvancedAudio>(car));
             PlayerHealth health = Ui.Add<PlayerHealth>(car);
             health.MaxHealth = 100;
             health.CollisionForce = 15f;
             Ui.Add<SpeedPusher>(car);
+            Upgrades(car).InRace = true;
+            return car;
+        }
 
+        /// <summary>VisualUpgrade with five neon, exhaust, spoiler, tyre and rim choices.</summary>
+        private static VisualUpgrade Upgrades(GameObject car)
+        {
             VisualUpgrade upgrade = Ui.Add<VisualUpgrade>(car);
-            upgrade.InRace = true;
             upgrade.Parent_Neon = Parts("Neon", car, 4, "Neon_Yellow", "Neon_White", "Neon_Red", "Neon_Green", "Neon_Blue");
             upgrade.Parent_Exhaust = Parts("Exhausts", car, 1, "Stock_Exhaust", "Tuner_Exhaust", "Side_Exhaust", "Race_Exhaust", "Front_Exhaust");
             upgrade.Parent_Spoilers = Parts("Spoilers", car, 1, Numbered("Spoiler_"));
@@ -69,9 +77,7 @@ namespace Example
                 Parts("Wheel" + i, upgrade.Parent_Wheels, 1, Numbered("Tire_", "RIM_"));
             // What the editor's "Set All Objects" filled in from the parts' names.
             upgrade.SetAllObjects();
-
-            Ui.Add<PlayerHelper>(car);
-            return car;
+            return upgrade;
         }
 
         /// <summary>An AI car driven by SmartAICar, tuned by SmartAIHelper and held near the player by RubberBand.</summary>
@@ -83,6 +89,7 @@ namespace Example
             helper.EngineTorqueCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0.6f));
             helper.mesh = Ui.Add<MeshRenderer>(Ui.Obj("Body", car));
             Ui.Add<RubberBand>(car);
+            Upgrades(car).IsOpponent = true;
             return car;
         }
 
@@ -92,13 +99,13 @@ namespace Example
             GameObject car = Car(name, "AI");
             Ui.Add<WaypointProgressTracker>(car);
             Ui.Add<UnityCarBridge>(car);
+            Upgrades(car).IsOpponent = true;
             return car;
         }
 
         /// <summary>Engine sound in three overlapping RPM levels, a nitro and a speed hiss clip.</summary>
         private static void EngineSound(AdvancedAudio audio)
         {
-            audio.AutomaticSetup = true;
             audio.Nitro = Clip("Nitro");
             audio.SpeedHiss = Clip("SpeedHiss");
             Set(audio, "RevUpVolume", AnimationCurve.Linear(0f, 0.6f, 1f, 1f));

@@ -13,7 +13,7 @@ namespace Example
     /// </summary>
     public static class Program
     {
-        private static readonly Dictionary<Text, (string Name, string Line)> shown = new Dictionary<Text, (string Name, string Line)>();
+        private static readonly Dictionary<Graphic, (string Name, string Line)> shown = new Dictionary<Graphic, (string Name, string Line)>();
         private static string scene;
 
         public static void Main()
@@ -143,29 +143,42 @@ namespace Example
             return t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
         }
 
-        /// <summary>False under a CanvasGroup whose alpha is 0 (a hidden pop-up).</summary>
+        /// <summary>
+        /// False under a CanvasGroup whose alpha is 0 (a hidden pop-up) or when the UI offsets
+        /// (RectTransforms' local positions, summed) put it off the screen (a bar slid away).
+        /// </summary>
         private static bool Visible(Transform t)
         {
+            Vector3 offset = Vector3.zero;
             for (; t != null; t = t.parent)
             {
                 CanvasGroup group = t.GetComponent<CanvasGroup>();
                 if (group != null && group.alpha <= 0f)
                     return false;
+                if (t is RectTransform)
+                    offset += t.localPosition;
             }
-            return true;
+            return Mathf.Abs(offset.x) <= Screen.width / 2f && Mathf.Abs(offset.y) <= Screen.height / 2f;
         }
 
         /// <summary>
-        /// Each visible, non-empty Text (active, enabled, not faded out, not under a CanvasGroup
-        /// with alpha 0) with its name and its line `Name: text`.
+        /// Each visible graphic (active, enabled, not faded out, Visible) that shows something,
+        /// with its name and its line: `Name: text` for a non-empty Text, `Name: 60%` for a filled
+        /// Image, `Name: [sprite]` for another Image with a sprite.
         /// </summary>
-        private static Dictionary<Text, (string Name, string Line)> VisibleTexts()
+        private static Dictionary<Graphic, (string Name, string Line)> VisibleTexts()
         {
-            var texts = new Dictionary<Text, (string Name, string Line)>();
-            foreach (Text text in FindActive<Text>())
+            var texts = new Dictionary<Graphic, (string Name, string Line)>();
+            foreach (Graphic graphic in FindActive<Graphic>())
             {
-                if (text.enabled && text.color.a > 0f && text.canvasRenderer.GetAlpha() > 0f && Visible(text.transform) && !string.IsNullOrEmpty(text.text))
-                    texts[text] = (text.gameObject.name, text.gameObject.name + ": " + text.text.Replace("\n", " | "));
+                Text text = graphic as Text;
+                Image image = graphic as Image;
+                string shows = text != null ? text.text
+                    : image == null ? null
+                    : image.type == Image.Type.Filled ? Mathf.RoundToInt(image.fillAmount * 100f) + "%"
+                    : image.sprite != null ? "[" + image.sprite.name + "]" : null;
+                if (graphic.enabled && graphic.color.a > 0f && graphic.canvasRenderer.GetAlpha() > 0f && Visible(graphic.transform) && !string.IsNullOrEmpty(shows))
+                    texts[graphic] = (graphic.gameObject.name, graphic.gameObject.name + ": " + shows.Replace("\n", " | "));
             }
             return texts;
         }

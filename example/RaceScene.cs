@@ -60,6 +60,8 @@ namespace Example
             siren.loop = true;
             siren.playOnAwake = false;
             AnaliticsBehaviour analitics = Ui.Add<AnaliticsBehaviour>(Ui.Obj("Analitics"));
+            Ui.Add<Analytics>(analitics.gameObject);
+            analitics.IsEnabled = true;
 
             CanvasGroup note = Ui.Group("Notification", null);
             note.alpha = 0f;
@@ -98,7 +100,8 @@ namespace Example
             controls.ArrowButtons = Steering("ArrowButtons", root, player, "Left", "Right");
             controls.TapAreas = Steering("TapAreas", root, player, "TapLeft", "TapRight");
             nitro = Hold("Nitro", root, "Nitro", player.NosPressed, player.NosReleased).gameObject;
-            player.FillImageNos = Ui.Image("NitroFill", nitro);
+            player.FillImageNos = Ui.Fill("NitroFill", nitro);
+            player.FillImageNos.fillAmount = 1f;
             return controls;
         }
 
@@ -176,9 +179,9 @@ namespace Example
             summary.PositionText = Ui.Text("Position", panel);
             summary.TimeText = Ui.Text("Time", panel);
             summary.RewardText = Ui.Text("Reward", panel);
-            summary.StarFill1 = Star("Star1", panel);
-            summary.StarFill2 = Star("Star2", panel);
-            summary.StarFill3 = Star("Star3", panel);
+            summary.StarFill1 = Ui.Fill("Star1", panel);
+            summary.StarFill2 = Ui.Fill("Star2", panel);
+            summary.StarFill3 = Ui.Fill("Star3", panel);
             summary.AnimateStars = true;
             summary.CanUpgradeImage = Ui.Text("CanUpgrade", panel, "You can upgrade your car!").gameObject;
             summary.CanBuyCarImage = Ui.Text("CanBuyCar", panel, "You can buy a new car!").gameObject;
@@ -192,13 +195,6 @@ namespace Example
             summary.SoundHandler = Ui.Add<OverAllSounds>(Ui.Obj("Sounds"));
             summary.LoadingScreen = Ui.Add<LoadingScreen>(Ui.Obj("LoadingScreen"));
             return summary;
-        }
-
-        private static Image Star(string name, GameObject parent)
-        {
-            Image star = Ui.Image(name, parent);
-            star.fillAmount = 0f;
-            return star;
         }
 
         /// <summary>
@@ -220,7 +216,8 @@ namespace Example
             BoxCollider box = Ui.Add<BoxCollider>(sign);
             box.isTrigger = true;
             box.size = new Vector3(1f, 3f, 1f);
-            Ui.Add<StopSign>(sign);
+            // The plain physics has no car body to knock the parts away, so the blast alone must.
+            Ui.Add<StopSign>(sign).ExplosionPower = 1000f;
             Ui.Add<Rigidbody>(Ui.Obj("Pole", sign)).isKinematic = true;
             Ui.Add<Rigidbody>(Ui.Obj("Plate", sign)).isKinematic = true;
             return map;

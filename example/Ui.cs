@@ -45,6 +45,21 @@ namespace Example
             return Obj(name, parent).AddComponent<Image>();
         }
 
+        /// <summary>A filled Image (a bar or a star), empty at first, which the screen shows by its fill.</summary>
+        public static Image Fill(string name, GameObject parent)
+        {
+            Image image = Image(name, parent);
+            image.type = UnityEngine.UI.Image.Type.Filled;
+            image.fillAmount = 0f;
+            return image;
+        }
+
+        /// <summary>A sprite of a 1x1 texture with the name, standing for art the screen shows by name.</summary>
+        public static Sprite Sprite(string name)
+        {
+            return UnityEngine.Sprite.Create(new Texture2D(1, 1) { name = name }, new Rect(0f, 0f, 1f, 1f), Vector2.zero);
+        }
+
         public static CanvasGroup Group(string name, GameObject parent)
         {
             return Obj(name, parent).AddComponent<CanvasGroup>();

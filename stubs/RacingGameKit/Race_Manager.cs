@@ -185,6 +185,7 @@ namespace RacingGameKit
                 detail.RacerCurrentLapTime += deltaTime;
                 detail.RacerTotalTime += deltaTime;
                 detail.RacerDistance = Vector3.Distance(racers[i].transform.position, finish);
+                detail.RacerWrongWay = Vector3.Dot(racers[i].transform.forward, finish - racers[i].transform.position) < 0f;
                 if (detail.RacerDistance <= FinishReach)
                 {
                     Finish(detail);

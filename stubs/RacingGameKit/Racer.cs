@@ -28,7 +28,7 @@ namespace RacingGameKit
         public bool RacerFinished;
         /// <summary>Set when the racer's car is destroyed before it finishes.</summary>
         public bool RacerDestroyed;
-        /// <summary>Never set: the stand-in does not track the driving direction.</summary>
+        /// <summary>Set while the racer faces away from the FinishPoint.</summary>
         public bool RacerWrongWay;
         public float RacerCurrentLapTime;
         public float RacerLastTime;

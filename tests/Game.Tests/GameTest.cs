@@ -25,6 +25,8 @@ namespace Game.Tests
 
         protected GameTest()
         {
+            // The daily reward asks this machine for the time, never the public servers.
+            Environment.SetEnvironmentVariable("DAYTIME_SERVER", "127.0.0.1");
             PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-tests-prefs.json");
             Host.Reset();
             PlayerPrefs.DeleteAll();

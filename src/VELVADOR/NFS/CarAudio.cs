@@ -59,6 +59,7 @@ namespace VELVADOR.NFS
 			if (!MusicState)
 			{
 				isEnabled = false;
+				audio.volume = 0f;
 				return;
 			}
 			

@@ -248,6 +248,7 @@ namespace VELVADOR.NFS
             {
                 LevelSelects[i].gameObject.SetActive(false);
             }
+            CurrentMapState = MainMenu.MapState.None;
         }
 
         public void EnableLevelSelect(int current)

@@ -137,8 +137,6 @@ namespace VELVADOR.NFS {
 			}
 			
 			if(IsOpponent) {
-				// Each Set call also stores its index, so random opponent picks are written to the
-				// same keys the player's car reads.
 				LoadRandom();
 			}
 		}
@@ -155,14 +153,15 @@ namespace VELVADOR.NFS {
 
 		/// <summary>
 		/// Random.Range with ints excludes the upper bound, so picks run from 0 to Length-1. An
-		/// empty array yields 0, and DisableList then ignores it.
+		/// empty array yields 0, and DisableList then ignores it. The picks are not stored, so the
+		/// player's saved choices stay.
 		/// </summary>
 		private void LoadRandom() {
-			SetNeon(UnityEngine.Random.Range(0, Neon.Length));
-			SetExhausts(UnityEngine.Random.Range(0, Exhausts.Length));
-			SetSpoilers(UnityEngine.Random.Range(0, Spoilers.Length));
-			SetTires(UnityEngine.Random.Range(0, Tires.Length));
-			SetRims(UnityEngine.Random.Range(0, Rims.Length));
+			DisableList(Neon, UnityEngine.Random.Range(0, Neon.Length));
+			DisableList(Exhausts, UnityEngine.Random.Range(0, Exhausts.Length));
+			DisableList(Spoilers, UnityEngine.Random.Range(0, Spoilers.Length));
+			DisableList(Tires, UnityEngine.Random.Range(0, Tires.Length));
+			DisableList(Rims, UnityEngine.Random.Range(0, Rims.Length));
 		}
 
 		/// <summary>

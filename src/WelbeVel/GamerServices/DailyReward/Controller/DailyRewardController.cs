@@ -198,9 +198,8 @@ namespace WelbeVel.GamerServices.DailyReward.Controller
 		}
 
 		/// <summary>
-		/// Returns true on day 0 with no further checks. With day &gt; 0 it compares calendar days
-		/// of the year: last 100 and now 101 (difference 1) gives true, while the same day gives
-		/// false.
+		/// Returns true on day 0 with no further checks. With day &gt; 0 it compares calendar dates:
+		/// a last date and the next one (difference 1) gives true, while the same day gives false.
 		/// </summary>
 		private bool CheckRewardResult()
 		{
@@ -238,9 +237,9 @@ namespace WelbeVel.GamerServices.DailyReward.Controller
 						Debug.Log("LastRewardedTime is not DateTime.MinValue, so look futher.");
 
 
-					int dayDifference = (model.SecureTime.DayOfYear - model.LastRewardedTime.DayOfYear);
+					int dayDifference = (model.SecureTime.Date - model.LastRewardedTime.Date).Days;
 					
-					if (model.SecureTime.DayOfYear > model.LastRewardedTime.DayOfYear)
+					if (dayDifference > 0)
 					{
 						if (model.ResetAfterAbscence)
 						{
@@ -281,7 +280,7 @@ namespace WelbeVel.GamerServices.DailyReward.Controller
 							return true;
 					}
 					
-					if (model.SecureTime.DayOfYear < model.LastRewardedTime.DayOfYear)
+					if (dayDifference < 0)
 					{
 						if (DEBUG)
 							Debug.Log("SecureTime DayOfYear is under LastRewardedTime DayOfYear.");

@@ -1,0 +1,143 @@
+using System;
+using System.IO;
+using TorviMex.Core;
+using UnityEngine;
+using VELVADOR.NFS;
+using WelbeVel.GamerServices.DailyReward.Controller;
+using WelbeVel.GamerServices.DailyReward.Model;
+using WelbeVel.GamerServices.DailyReward.Service;
+using WelbeVel.GamerServices.DailyReward.View;
+using WelbeVel.Utility;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The store, ads, analytics, rating prompt and daily reward as a player meets them in the example.
+    /// </summary>
+    public class StoreJobTests : GameTest
+    {
+        /// <summary>Runs the action and returns what the game logged on standard error.</summary>
+        private static string Logged(Action action)
+        {
+            TextWriter stderr = Console.Error;
+            var log = new StringWriter();
+            Console.SetError(log);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetError(stderr);
+            }
+            return log.ToString();
+        }
+
+        [Fact]
+        public void UnpaidPurchasesFreeTheButtonsAndOnlyTheVideoPays()
+        {
+            string output = null;
+            string log = Logged(() => output = Play("wait 1\nclick Store\nclick Buy1\nclick Buy2\nclick Video\nwait 1\nclick OfferWall\nwait 1\nscreen\nprefs\n"));
+
+            Assert.DoesNotContain("no button to click", output);
+            Assert.Contains("Money: 250", output);
+            Assert.Contains("MoneyPrefix = 250", output);
+            Assert.Contains("Purchase cancelled: coins_medium", log);
+            Assert.Contains("Supersonic: blank offer wall opened", log);
+        }
+
+        [Fact]
+        public void ACompletedPurchasePaysTellsAnalyticsAndSwitchesAdsOff()
+        {
+            var monetization = Resources.Load<MonetizationDatabase>("MonetizationDatabase");
+            string log = Logged(() =>
+            {
+                Play("click Store\nclick Buy2\n");
+                Unibiller.CompletePurchaseForTest("coins_medium");
+            });
+
+            Assert.Contains("Analytics event: In Scene:  | Menu2", log);
+            Assert.Contains("Analytics event: Button: Store | IAP coins_medium", log);
+            Assert.Contains("Analytics event: Buyed:  | coins_medium", log);
+            Assert.Equal(30000, Global.Money);
+            Assert.False(monetization.AdsEnabled);
+            monetization.AdsEnabled = true;
+        }
+
+        [Fact]
+        public void TheSummarysDoubleRewardVideoPaysTwiceTheReward()
+        {
+            string output = Play("click Race\nclick City\nclick Play2\nwait 40\nclick DoubleReward\nwait 1\nprefs\n");
+
+            Assert.Contains("Reward: 3000", output);
+            Assert.Contains("MoneyPrefix = 9000", output);
+        }
+
+        [Fact]
+        public void TheThirdLevelAsksForARatingAndOkeOpensTheStoreForGood()
+        {
+            RatingScript.LevelsPlayed = 2;
+            string output = null;
+            string log = Logged(() => output = Play("click Race\nclick City\nclick Play2\nwait 40\nclick Menu\nwait 1.5\nclick Rate\nwait 1.5\nprefs\n"));
+
+            Assert.Contains("RatePrompt: Enjoying the game? Please rate it!", output);
+            Assert.Contains("- RatePrompt", output);
+            Assert.Contains("LevelsPlayedPrefix = 0", output);
+            Assert.Contains("IsEnabled_Prefix = 0", output);
+            Assert.Contains("Application.OpenURL: market://details?id=", log);
+        }
+
+        [Fact]
+        public void TheFirstLaunchOffersDayOneAndClaimingPaysIt()
+        {
+            string output = Play("click DailyReward\nclick Claim\nwait 1\nprefs\n");
+
+            Assert.Contains("Day1: Today", output);
+            Assert.Contains("Reward1: +100", output);
+            Assert.Contains("- Day1", output);
+            Assert.Contains("MoneyPrefix = 100", output);
+            Assert.Contains("REWARDED_DAY_PREFIX = 1", output);
+        }
+
+        /// <summary>The streak in PlayerPrefs as the game keeps it, with a fixed trusted time.</summary>
+        private sealed class Clock : IDailyRewardService
+        {
+            private readonly DailyRewardService prefs = new DailyRewardService { LoadSave = new PlayerPrefsLoadSave() };
+
+            public DateTime Now;
+
+            public ILoadSave LoadSave { get { return prefs.LoadSave; } set { } }
+            public int LoadCurrentDay() { return prefs.LoadCurrentDay(); }
+            public DateTime LoadLastRewardedDay() { return prefs.LoadLastRewardedDay(); }
+            public void SaveCurrentDay(int day) { prefs.SaveCurrentDay(day); }
+            public void SaveLastRewardedDay(DateTime time) { prefs.SaveLastRewardedDay(time); }
+            public DateTime GetSecureTime() { return Now; }
+        }
+
+        private sealed class NoView : IDailyRewardView
+        {
+            public event Action OnClaimReward { add { } remove { } }
+            public IDailyRewardModel Model { get; set; }
+            public void SetRewardTitles(string[] titles) { }
+            public void SetRewardAmounts(string[] amounts) { }
+            public void UpdateView() { }
+            public void ShowAvailable() { }
+        }
+
+        [Theory]
+        [InlineData("2024-12-31", "2025-01-01", 3)]
+        [InlineData("2024-06-15", "2025-06-16", 0)]
+        public void TheDayDifferenceCountsWholeDatesAcrossYears(string last, string now, int storedDayAfter)
+        {
+            var clock = new Clock { Now = DateTime.Parse(now).AddHours(9) };
+            clock.SaveCurrentDay(2);
+            clock.SaveLastRewardedDay(DateTime.Parse(last).AddHours(20));
+            var controller = new DailyRewardController { Model = new DailyRewardModel(), View = new NoView(), Service = clock };
+
+            controller.Init(7, true, true);
+
+            Assert.Equal(storedDayAfter, clock.LoadCurrentDay());
+        }
+    }
+}
