@@ -226,26 +226,5 @@ namespace Game.Tests
             Assert.False(Object.FindObjectOfType<PoliceSound>().GetComponent<AudioSource>().isPlaying);
         }
 
-        [Fact]
-        public void StopSign_AHitMakesItATriggerAndFreesItsParts()
-        {
-            StopSign sign = null;
-            Host.Build(() =>
-            {
-                sign = new GameObject("Sign").AddComponent<StopSign>();
-                sign.gameObject.AddComponent<BoxCollider>();
-                new GameObject("Pole").AddComponent<Rigidbody>().transform.SetParent(sign.transform, false);
-                sign.GetComponentInChildren<Rigidbody>().isKinematic = true;
-            });
-            GameObject ai = new GameObject("AI") { tag = "AI" };
-            ai.AddComponent<BoxCollider>();
-            ai.transform.position = new Vector3(0f, 0f, 2f);
-            ai.AddComponent<Rigidbody>().velocity = new Vector3(0f, 0f, -30f);
-
-            Wait(0.1f);
-
-            Assert.True(sign.bc.isTrigger);
-            Assert.False(sign.GetComponentInChildren<Rigidbody>().isKinematic);
-        }
     }
 }

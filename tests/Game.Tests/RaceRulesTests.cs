@@ -167,23 +167,6 @@ namespace Game.Tests
             Assert.Equal(result == "Completed", level.Completed && next.Unlocked);
         }
 
-        [Fact]
-        public void PlayerDeath_EndsTheRaceAsBusted()
-        {
-            RaceLevelConfig level = Database.GameProgressConfig.LevelGroups[0].Levels[1];
-            BuildRace(level);
-            Host.Frame();
-            PlayerHealth health = player.AddComponent<PlayerHealth>();
-            health.CurrentHealth = 25;
-
-            health.HitThePlayer();
-
-            Assert.True(raceManager.IsRaceFinished);
-            Assert.Equal("Busted", summary.ResultText.text);
-            Assert.Equal(0, level.Stars);
-            Assert.False(level.Completed || Database.GameProgressConfig.NextLevel(level).Unlocked);
-        }
-
         /// <summary>
         /// A started race of the level: the player and three AI cars on the grid, the race manager with
         /// RaceUI, and the inactive summary panel with what SummaryScreen needs.

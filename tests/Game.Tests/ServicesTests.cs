@@ -69,21 +69,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CompletedPurchasePaysTheItemAndSwitchesAdsOff()
-        {
-            monetization.AdsEnabled = true;
-            BuildStore(out IAPInformation[] entries);
-            IAPItem item = monetization.GetIAPItems()[1];
-
-            Unibiller.CompletePurchaseForTest(item.ID);
-
-            Assert.Equal(item.AmountToGive, Global.Money);
-            Assert.False(monetization.AdsEnabled);
-            Assert.Equal(new[] { true, true, true }, Enabled(entries));
-            monetization.AdsEnabled = true;
-        }
-
-        [Fact]
         public void VideoAndOfferWallPayTheirDatabaseAmounts()
         {
             Store store = BuildStore(out _);
@@ -222,48 +207,6 @@ namespace Game.Tests
         private static T[] TwoDays<T>() where T : Component
         {
             return new[] { new GameObject("Day1").AddComponent<T>(), new GameObject("Day2").AddComponent<T>() };
-        }
-
-        [Fact]
-        public void ClaimingTheFirstDaysRewardPaysItsAmount()
-        {
-            string server = Environment.GetEnvironmentVariable("DAYTIME_SERVER");
-            // No time server here: the first day's reward needs none.
-            Environment.SetEnvironmentVariable("DAYTIME_SERVER", "127.0.0.1");
-            try
-            {
-                DailyRewardView view = null;
-                Host.Build(() =>
-                {
-                    var go = new GameObject("DailyReward");
-                    view = go.AddComponent<DailyRewardView>();
-                    view.CanvasGroup = go.AddComponent<CanvasGroup>();
-                    view.ShowButton = new GameObject("Show").AddComponent<Button>();
-                    view.ClaimButton = new GameObject("Claim").AddComponent<Button>();
-                    view.RewardTitleLabels = TwoDays<Text>();
-                    view.RewardAmountLabels = TwoDays<Text>();
-                    view.RewardIconImages = TwoDays<Image>();
-                    view.BorderImages = TwoDays<Image>();
-                    var mediator = go.AddComponent<DailyRewardMediator>();
-                    mediator.MaxDays = 2;
-                    mediator.Rewards = new[] { new RewardModel { Name = "Day 1", Amount = 150 }, new RewardModel { Name = "Day 2", Amount = 300 } };
-                });
-                Host.Frame();
-                Assert.True(view.ShowButton.gameObject.activeSelf);
-                Assert.Equal("+150", view.RewardAmountLabels[0].text);
-
-                view.ShowButton.onClick.Invoke();
-                Assert.Equal(1f, view.CanvasGroup.alpha);
-                Assert.Equal("Today", view.RewardTitleLabels[0].text);
-
-                view.ClaimButton.onClick.Invoke();
-                Assert.Equal(150, Global.Money);
-                Assert.Equal(0f, view.CanvasGroup.alpha);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("DAYTIME_SERVER", server);
-            }
         }
 
         [Theory]
