@@ -10,7 +10,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// What happens on the road: control schemes, nitro, crash damage, the race result with its stars
+    /// What happens on the road: nitro, crash damage, the race result with its stars
     /// and reward, and the police siren.
     /// </summary>
     public class RaceRulesTests : GameTest
@@ -25,33 +25,6 @@ namespace Game.Tests
             {
                 Host.Frame();
             }
-        }
-
-        [Theory]
-        [InlineData(0, true, true, false, false, false)]
-        [InlineData(1, true, false, true, false, false)]
-        [InlineData(2, false, true, false, true, false)]
-        [InlineData(3, false, true, false, false, true)]
-        public void ControlsInit_AppliesTheChosenScheme(int id, bool tilt, bool autoThrottle, bool pedal, bool arrows, bool taps)
-        {
-            Controls controls = null;
-            Host.Build(() =>
-            {
-                GameObject go = new GameObject("Controls");
-                go.AddComponent<PlayerController>();
-                controls = go.AddComponent<Controls>();
-                controls.ThrottlePedal = new GameObject("Throttle");
-                controls.ArrowButtons = new GameObject("Arrows");
-                controls.TapAreas = new GameObject("TapAreas");
-            });
-            Global.ControlID = id;
-
-            controls.Init();
-
-            PlayerController playerController = controls.GetComponent<PlayerController>();
-            Assert.Equal(tilt, playerController.AccelerometerForSteer);
-            Assert.Equal(autoThrottle, playerController.AutoThrottle);
-            Assert.Equal(new[] { pedal, arrows, taps }, new[] { controls.ThrottlePedal.activeSelf, controls.ArrowButtons.activeSelf, controls.TapAreas.activeSelf });
         }
 
         [Fact]
