@@ -10,7 +10,7 @@ public class DoubleClick : MonoBehaviour
     public delegate void DoubleClickHandler();
     public event DoubleClickHandler Callback;
 
-    public float MaxInterval = 0.4f;
+    private const float MaxInterval = 0.4f;
 
     /// <summary>
     /// Time of the first click of a pair, or below zero when none is waiting.

@@ -6,8 +6,9 @@ using UnityEngine;
 /// </summary>
 public class OrbitAroundObject : MonoBehaviour
 {
+    private const float Speed = 20f;
+
     public Transform Target;
-    public float Speed = 20f;
 
     private bool isOrbiting;
     private Vector3 startPosition;

@@ -25,7 +25,6 @@ public class RaceUI : MonoBehaviour, IRGKUI
     /// </summary>
     public GameObject SummaryPanel;
     public SummaryScreen Summary;
-    public RaceGameDatabase Database;
 
     /// <summary>
     /// Speed of the player car in km/h, written each frame by SpeedPusher.
@@ -33,6 +32,7 @@ public class RaceUI : MonoBehaviour, IRGKUI
     public float PlayerSpeed;
 
     private Race_Manager raceManager;
+    private RaceGameDatabase database;
     private Rigidbody playerRigidbody;
     private float currentCount;
     private bool showCountdown;
@@ -45,10 +45,7 @@ public class RaceUI : MonoBehaviour, IRGKUI
     void Awake()
     {
         raceManager = GetComponent<Race_Manager>();
-        if (Database == null)
-        {
-            Database = (RaceGameDatabase)Resources.Load("RaceGameDatabase");
-        }
+        database = (RaceGameDatabase)Resources.Load("RaceGameDatabase");
     }
 
     void OnEnable()
@@ -153,9 +150,9 @@ public class RaceUI : MonoBehaviour, IRGKUI
         Racer_Detail player = GetPlayerDetail();
         int stars = !busted && player.RacerStanding <= 3 ? 4 - player.RacerStanding : 0;
 
-        RaceLevelConfig level = Database.RaceInformation.LevelConfig;
+        RaceLevelConfig level = database.RaceInformation.LevelConfig;
         level.Stars = Mathf.Max(level.Stars, stars);
-        Database.SaveGameProgress();
+        database.SaveGameProgress();
 
         ShowResultsWindow();
         Summary.SetResult(stars > 0 ? SummaryScreen.ResultType.Completed : SummaryScreen.ResultType.Failed,

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>Ease kinds; every tween of the stand-in runs linearly.</summary>
-public enum LeanTweenType { notUsed, linear }
+public enum LeanTweenType { notUsed }
 
 /// <summary>
 /// Starts tweens that the frame loop runs: a hidden object kept across scene loads advances them

@@ -36,7 +36,6 @@ public class RCCCarControllerV2 : MonoBehaviour
     public float speed;
 
     private Rigidbody body;
-    private bool soundOn = true;
 
     /// <summary>Takes the car's Rigidbody and sets the engine to idle.</summary>
     public void Init()
@@ -45,10 +44,9 @@ public class RCCCarControllerV2 : MonoBehaviour
         EngineRPM = IdleRPM;
     }
 
-    /// <summary>Only kept: the stand-in makes no sound of its own.</summary>
+    /// <summary>Does nothing: the stand-in makes no sound of its own.</summary>
     public void SetSoundState(bool state)
     {
-        soundOn = state;
     }
 
     private void Update()

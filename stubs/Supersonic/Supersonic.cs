@@ -11,8 +11,6 @@ using UnityEngine;
 /// </summary>
 public static class Supersonic
 {
-    private static SupersonicRunner runner;
-
     public static void init()
     {
         Debug.Log("Supersonic: init");
@@ -27,14 +25,7 @@ public static class Supersonic
     public static void showRewardedVideo()
     {
         Debug.Log("Supersonic: playing a blank rewarded video");
-        if (runner == null)
-        {
-            GameObject holder = new GameObject("~Supersonic");
-            UnityEngine.Object.DontDestroyOnLoad(holder);
-            runner = holder.AddComponent<SupersonicRunner>();
-        }
-
-        runner.Pending.Add(() => SupersonicEvents.CreditRewardedVideo(1));
+        NextFrameRunner.Later(() => SupersonicEvents.CreditRewardedVideo(1));
     }
 
     public static void showOfferWall(string appKey, string userId, Dictionary<string, object> parameters)
@@ -76,16 +67,31 @@ public static class SupersonicEvents
 }
 
 /// <summary>
-/// The hidden component that ends blank videos on the next frame.
+/// The hidden component, kept across scene loads, that runs actions on the next frame: it ends
+/// Supersonic's blank videos and answers Unibiller's purchases.
 /// </summary>
-internal class SupersonicRunner : MonoBehaviour
+internal class NextFrameRunner : MonoBehaviour
 {
-    internal readonly List<Action> Pending = new List<Action>();
+    private static NextFrameRunner instance;
+    private readonly List<Action> pending = new List<Action>();
+
+    /// <summary>Runs the action on the next frame.</summary>
+    internal static void Later(Action action)
+    {
+        if (instance == null)
+        {
+            GameObject holder = new GameObject("~NextFrame");
+            UnityEngine.Object.DontDestroyOnLoad(holder);
+            instance = holder.AddComponent<NextFrameRunner>();
+        }
+
+        instance.pending.Add(action);
+    }
 
     private void Update()
     {
-        Action[] due = Pending.ToArray();
-        Pending.Clear();
+        Action[] due = pending.ToArray();
+        pending.Clear();
         foreach (Action action in due)
         {
             action();

@@ -54,7 +54,6 @@ public static class Unibiller
 {
     private static readonly List<PurchasableItem> items = new List<PurchasableItem>();
     private static readonly Dictionary<string, int> purchaseCounts = new Dictionary<string, int>();
-    private static UnibillRunner runner;
 
     public static event Action<UnibillState> onBillerReady;
     public static event Action<bool> onTransactionsRestored;
@@ -86,14 +85,7 @@ public static class Unibiller
     public static void initiatePurchase(string productId, string developerPayload)
     {
         PurchasableItem item = Find(productId);
-        if (runner == null)
-        {
-            GameObject holder = new GameObject("~Unibiller");
-            UnityEngine.Object.DontDestroyOnLoad(holder);
-            runner = holder.AddComponent<UnibillRunner>();
-        }
-
-        runner.Pending.Add(() => Raise(onPurchaseCancelled, item));
+        NextFrameRunner.Later(() => Raise(onPurchaseCancelled, item));
     }
 
     /// <summary>How often the item was purchased since the program started.</summary>
@@ -122,24 +114,6 @@ public static class Unibiller
         if (handler != null)
         {
             handler(argument);
-        }
-    }
-}
-
-/// <summary>
-/// The hidden component that answers purchases on the next frame.
-/// </summary>
-internal class UnibillRunner : MonoBehaviour
-{
-    internal readonly List<Action> Pending = new List<Action>();
-
-    private void Update()
-    {
-        Action[] due = Pending.ToArray();
-        Pending.Clear();
-        foreach (Action action in due)
-        {
-            action();
         }
     }
 }

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioRolloffMode { }
 
-    public class AudioClip : Object
-    {
-        public float length { get; set; }
-    }
+    public class AudioClip : Object { }
 
     /// <summary>Keeps its settings; Play and Stop set isPlaying (nothing is heard).</summary>
     public class AudioSource : Behaviour
@@ -23,20 +20,13 @@ namespace UnityEngine
         public bool ignoreListenerVolume;
         public float minDistance = 1f;
         public float maxDistance = 500f;
-        public float spatialBlend;
-        public float dopplerLevel = 1f;
-        public int priority = 128;
         public AudioRolloffMode rolloffMode;
-        public float time;
         private bool playing;
 
         public bool isPlaying { get { return playing; } }
 
-        public void Play() { playing = true; time = 0f; }
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
+        public void Play() { playing = true; }
         public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
-        public void UnPause() { playing = true; }
 
         internal override void EngineAwake()
         {
@@ -63,19 +53,14 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
-
-        public void Apply() { }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-
+        /// <summary>A sprite named after its texture.</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" };
+            return new Sprite { name = texture != null ? texture.name : "" };
         }
     }
 
@@ -92,18 +77,13 @@ namespace UnityEngine
             name = source.name;
         }
 
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-
         public Color GetColor(string name) { return values.TryGetValue(name, out object v) ? (Color)v : Color.white; }
         public void SetColor(string name, Color value) { values[name] = value; }
-        public Texture GetTexture(string name) { return values.TryGetValue(name, out object v) ? (Texture)v : null; }
         public void SetTexture(string name, Texture value) { values[name] = value; }
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
         [System.NonSerialized] private Material instance;
 
@@ -116,6 +96,4 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-
-    public class Font : Object { }
 }

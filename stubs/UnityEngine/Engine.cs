@@ -16,12 +16,7 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get { return (float)unscaledNow; } }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get { return (float)unscaledNow; } }
-        public static float timeSinceLevelLoad { get { return (float)now; } }
         public static int frameCount { get; private set; }
-
-        /// <summary>One physics step runs each frame, so it lasts the frame's deltaTime.</summary>
-        public static float fixedDeltaTime { get { return deltaTime; } set { } }
 
         internal static void Advance()
         {
@@ -41,21 +36,12 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Delete = 127,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt, Menu = 319,
-        Mouse0 = 323, Mouse1, Mouse2
-    }
+    public enum KeyCode { Backspace = 8, Escape = 27 }
 
     /// <summary>Input the host set for the coming frame.</summary>
     public static class Input
     {
-        private static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 
         public static Vector3 acceleration { get; private set; }
 
@@ -64,21 +50,16 @@ namespace UnityEngine
 
         public static void SetKey(KeyCode key, bool held)
         {
-            if (held) { if (keys.Add(key)) down.Add(key); }
+            if (held) keys.Add(key);
             else if (keys.Remove(key)) up.Add(key);
         }
 
         public static void SetAcceleration(Vector3 value) { acceleration = value; }
 
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
-        internal static void EndFrame()
-        {
-            down.Clear();
-            up.Clear();
-        }
+        internal static void EndFrame() { up.Clear(); }
 
         internal static void Clear()
         {
@@ -94,15 +75,9 @@ namespace UnityEngine
         public static int height { get { return 720; } }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-
     public static class Application
     {
         public static string loadedLevelName { get; internal set; } = "";
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
 
         /// <summary>Loads the scene the host registered under that name, at the frame's end.</summary>
         public static void LoadLevel(string name) { Host.PendingScene = name; }
@@ -121,22 +96,15 @@ namespace UnityEngine
     /// <summary>Writes one line to standard error per call.</summary>
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
-
         public static void Log(object message) { Write("Log", message); }
-        public static void Log(object message, Object context) { Write("Log", message); }
         public static void LogWarning(object message) { Write("Warning", message); }
-        public static void LogWarning(object message, Object context) { Write("Warning", message); }
         public static void LogError(object message) { Write("Error", message); }
-        public static void LogError(object message, Object context) { Write("Error", message); }
 
         public static void LogException(Exception exception)
         {
             string where = exception.StackTrace?.Split('\n')[0].Trim();
             Write("Exception", exception.GetType().Name + ": " + exception.Message + (where != null ? " " + where : ""));
         }
-
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
 
         private static void Write(string kind, object message)
         {

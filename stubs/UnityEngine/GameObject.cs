@@ -16,8 +16,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -46,8 +44,6 @@ namespace UnityEngine
 
         internal void SetActiveRaw(bool value) { m_Active = value; }
 
-        public bool CompareTag(string tag) { return this.tag == tag; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type type)
@@ -55,10 +51,7 @@ namespace UnityEngine
             if (destroyed) return null;
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                {
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
-                }
+                if (req.m_Type0 != null && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             }
             if (type == typeof(Transform)) return m_Transform;
             if (type == typeof(RectTransform))
@@ -97,11 +90,6 @@ namespace UnityEngine
             return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             T[] all = GetComponentsInChildren<T>(includeInactive);
@@ -132,15 +120,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        /// <summary>Calls the named method on every MonoBehaviour of this object.</summary>
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
-            {
-                if (value == null) Host.Send(mb, methodName); else Host.Send(mb, methodName, value);
-            }
-        }
-
         /// <summary>Finds an active object by name, or by a path such as "a/b".</summary>
         public static GameObject Find(string name)
         {
@@ -156,14 +135,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {

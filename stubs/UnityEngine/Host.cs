@@ -79,7 +79,7 @@ namespace UnityEngine
             foreach (Timer t in Invokes.ToArray())
             {
                 if (!Invokes.Contains(t) || t.frame >= Time.frameCount || Time.time < t.at - 1e-4f) continue;
-                if (t.repeat > 0f) t.at += t.repeat; else Invokes.Remove(t);
+                Invokes.Remove(t);
                 if (FindMethod(t.owner.GetType(), t.method, 0) == null) Debug.LogError("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.method + " couldn't be called.");
                 else Send(t.owner, t.method);
             }
@@ -206,19 +206,19 @@ namespace UnityEngine
             try
             {
                 object result = m.Invoke(target, args);
-                if (result is IEnumerator e && target is MonoBehaviour mb) StartRoutine(mb, e, name);
+                if (result is IEnumerator e && target is MonoBehaviour mb) StartRoutine(mb, e);
             }
             catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
         }
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.go.activeInHierarchy && !owner.go.pending)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, routine = routine, method = method };
+            var c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             Coroutines.Add(c);
             Step(c);
@@ -323,8 +323,8 @@ namespace UnityEngine
             Behaviours.RemoveAll(b => b.destroyed);
         }
 
-        /// <summary>Copies an object (a GameObject with children and components), then wakes the copy.</summary>
-        internal static Object Clone(Object original, Transform parent, bool worldSpace, Tuple<Vector3, Quaternion> place)
+        /// <summary>Copies an object (a GameObject with children and components) to a place, then wakes the copy.</summary>
+        internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
         {
             if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -344,12 +344,8 @@ namespace UnityEngine
                 GameObject root = CloneObject(source, map, pairs);
                 root.name = source.name + "(Clone)";
                 foreach (KeyValuePair<Component, Component> p in pairs) CopyFields(p.Key, p.Value, map, 0);
-                if (parent != null) root.transform.SetParent(parent, worldSpace);
-                if (place != null)
-                {
-                    root.transform.position = place.Item1;
-                    root.transform.rotation = place.Item2;
-                }
+                root.transform.position = position;
+                root.transform.rotation = rotation;
             });
             return (Object)map[original];
         }
@@ -419,20 +415,18 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>A pending Invoke or InvokeRepeating.</summary>
+        /// <summary>A pending Invoke.</summary>
         internal sealed class Timer
         {
             internal readonly MonoBehaviour owner;
             internal readonly string method;
-            internal readonly float repeat;
             internal readonly int frame = Time.frameCount;
-            internal float at;
+            internal readonly float at;
 
-            internal Timer(MonoBehaviour owner, string method, float delay, float repeat)
+            internal Timer(MonoBehaviour owner, string method, float delay)
             {
                 this.owner = owner;
                 this.method = method;
-                this.repeat = repeat;
                 at = Time.time + delay;
             }
         }

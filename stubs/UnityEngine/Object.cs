@@ -18,8 +18,6 @@ namespace UnityEngine
             set { if (this is Component c && c.go != null) c.go.name = value; else m_Name = value; }
         }
 
-        public int GetInstanceID() { return id; }
-
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
@@ -37,20 +35,10 @@ namespace UnityEngine
 
         public static bool operator !=(Object x, Object y) { return !(x == y); }
 
-        public static Object Instantiate(Object original) { return Host.Clone(original, null, false, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Host.Clone(original, parent, false, null); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Host.Clone(original, parent, instantiateInWorldSpace, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, null, true, Tuple.Create(position, rotation)); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Host.Clone(original, parent, true, Tuple.Create(position, rotation)); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Host.Clone(original, position, rotation); }
 
         /// <summary>Destroys the object at the end of the frame (or after t seconds).</summary>
         public static void Destroy(Object obj, float t = 0f) { Host.QueueDestroy(obj, t); }
-
-        public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); Host.Purge(); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -90,14 +78,10 @@ namespace UnityEngine
         public Transform transform { get { return go?.transform; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
 
-        public bool CompareTag(string tag) { return go.tag == tag; }
         public T GetComponent<T>() { return destroyed ? default(T) : go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return destroyed ? null : go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return destroyed ? default(T) : go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return destroyed ? default(T) : go.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
 
         /// <summary>Called when the component wakes; engine parts use it instead of an Awake message.</summary>
         internal virtual void EngineAwake() { }

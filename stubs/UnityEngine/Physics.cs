@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1 }
 
     /// <summary>
     /// Plain physics run once a frame: bodies move by their velocity, colliders are axis-aligned boxes,
@@ -82,12 +82,9 @@ namespace UnityEngine
         public float mass = 1f;
         public float drag;
         public float angularDrag = 0.05f;
-        public bool useGravity = true;
         public bool isKinematic;
-        public Vector3 centerOfMass;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
@@ -97,12 +94,8 @@ namespace UnityEngine
                 case ForceMode.Force: velocity += force / mass * dt; break;
                 case ForceMode.Acceleration: velocity += force * dt; break;
                 case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
             }
         }
-
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
 
         /// <summary>Pushes away from the explosion point, weaker towards the radius.</summary>
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
@@ -113,8 +106,6 @@ namespace UnityEngine
             float falloff = explosionRadius > 0f ? 1f - dist / explosionRadius : 1f;
             AddForce((dist > 0f ? d / dist : Vector3.up) * explosionForce * falloff, mode);
         }
-
-        public void MovePosition(Vector3 position) { transform.position = position; }
 
         internal void Move(float dt)
         {
@@ -166,7 +157,6 @@ namespace UnityEngine
         public Vector3 relativeVelocity { get; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     /// <summary>An axis-aligned box.</summary>

@@ -130,12 +130,9 @@ namespace UnityEngine
     {
         private readonly string m_Text;
 
-        public TextAsset() : this("") { }
-
         public TextAsset(string text) { m_Text = text; }
 
         public string text { get { return m_Text; } }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(m_Text); } }
 
         public override string ToString() { return m_Text; }
     }

@@ -20,13 +20,11 @@ namespace TorviMex.Racing
 
 	public enum OpponentType
 	{
-		Racer,
-		Police
+		Racer
 	}
 
 	public enum RewardType
 	{
-		Money,
-		Gold
+		Money
 	}
 }

@@ -1,7 +1,7 @@
+using UnityEngine;
+
 namespace VELVADOR.NFS
 {
-    using UnityEngine;
-
     /// <summary>
     /// Applies the steering scheme in Global.ControlID to the PlayerController on this object.
     /// Schemes 0 and 1 steer by tilt, 2 by the arrow buttons and 3 by tapping the screen's sides;

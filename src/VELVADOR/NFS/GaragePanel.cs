@@ -1,11 +1,11 @@
+using System;
+using TorviMex.Racing;
+using UnityEngine;
+using WelbeVel.Events;
+using WelbeVel.UI;
+
 namespace VELVADOR.NFS
 {
-    using System;
-    using TorviMex.Racing;
-    using UnityEngine;
-    using WelbeVel.Events;
-    using WelbeVel.UI;
-
     /// <summary>
     /// The garage's car chooser: a selection over all cars. Each change raises a
     /// SelectionValueEvent with the car in its first parameter, and an unlocked car becomes the

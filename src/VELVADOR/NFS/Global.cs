@@ -1,8 +1,8 @@
+using UnityEngine;
+using WelbeVel.Events;
+
 namespace VELVADOR.NFS
 {
-    using UnityEngine;
-    using WelbeVel.Events;
-
     /// <summary>
     /// Player-wide values kept in PlayerPrefs, so they hold across scenes and launches.
     /// </summary>

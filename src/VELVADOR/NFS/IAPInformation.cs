@@ -1,8 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
 namespace VELVADOR.NFS
 {
-    using UnityEngine;
-    using UnityEngine.UI;
-
     /// <summary>
     /// One in-app purchase entry of the store: its texts and buy button. It hands itself to the
     /// Store, which switches the button off while a purchase runs.

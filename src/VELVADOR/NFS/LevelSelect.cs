@@ -1,8 +1,8 @@
+using UnityEngine;
+using VELVADOR.UI;
+
 namespace VELVADOR.NFS
 {
-    using UnityEngine;
-    using VELVADOR.UI;
-
     /// <summary>
     /// The level list of one level group; MainMenu.EnableLevelSelect shows the one whose ID it
     /// gets.

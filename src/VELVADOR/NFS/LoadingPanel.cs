@@ -1,7 +1,7 @@
+using UnityEngine;
+
 namespace VELVADOR.NFS
 {
-    using UnityEngine;
-
     /// <summary>
     /// Marks the menu's loading panel; the menu only holds a reference to it.
     /// </summary>

@@ -1,7 +1,7 @@
+using UnityEngine;
+
 namespace VELVADOR.NFS
 {
-    using UnityEngine;
-
     /// <summary>
     /// Full-screen cover that stays hidden until Load shows it and loads a scene.
     /// </summary>

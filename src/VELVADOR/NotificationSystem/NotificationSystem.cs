@@ -16,7 +16,7 @@ namespace VELVADOR.NotificationSystem
         /// <summary>
         /// Seconds a message stays before it is hidden again.
         /// </summary>
-        public float ShowTime = 2f;
+        private const float ShowTime = 2f;
 
         private static NotificationSystem instance;
         private bool animate;
@@ -59,7 +59,7 @@ namespace VELVADOR.NotificationSystem
 
             if (autoHide)
             {
-                Invoke("Hide", this.ShowTime);
+                Invoke("Hide", ShowTime);
             }
         }
 

@@ -8,9 +8,10 @@ namespace WelbeVel.Animations
 	/// </summary>
 	public class AlphaAnimation : MonoBehaviour
 	{
+		private const float AnimateTime = 0.5f;
+
 		public CanvasGroup CanvasGroup;
 		public AnimationType AnimationType;
-		public float AnimateTime = 0.5f;
 
 		private GameObject target;
 

@@ -4,20 +4,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     /// <summary>Keeps a builder per scene name; loading a scene runs its builder inside Host.Build.</summary>
     public static class SceneManager
     {
         internal static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>();
 
         public static void Register(string name, Action build) { Builders[name] = build; }
-
-        public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-
-        public static Scene GetActiveScene() { return new Scene { name = Application.loadedLevelName }; }
     }
 }

@@ -21,7 +21,6 @@ namespace UnityEngine
         internal CanvasRenderer(UI.Graphic graphic) { this.graphic = graphic; }
 
         public float GetAlpha() { return graphic.CurrentAlpha; }
-        public void SetAlpha(float alpha) { graphic.CrossFadeAlpha(alpha, 0f, true); }
     }
 }
 
@@ -32,7 +31,6 @@ namespace UnityEngine.UI
     public abstract class Graphic : MonoBehaviour
     {
         [SerializeField] private Color m_Color = Color.white;
-        public bool raycastTarget = true;
         private float fadeFrom = 1f, fadeTo = 1f, fadeStart, fadeDuration;
         private bool fadeUnscaled;
 
@@ -58,35 +56,20 @@ namespace UnityEngine.UI
         private float Now { get { return fadeUnscaled ? Time.unscaledTime : Time.time; } }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-        public bool maskable = true;
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField] private string m_Text = "";
-        public Font font;
-        public int fontSize = 14;
-        public TextAnchor alignment;
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        public enum Type { Filled = 3 }
 
         [SerializeField] private float m_FillAmount = 1f;
         public Sprite sprite;
-        public Sprite overrideSprite;
         public Type type;
-        public FillMethod fillMethod = FillMethod.Radial360;
-        public int fillOrigin;
-        public bool fillClockwise = true;
-        public bool preserveAspect;
 
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
     }
@@ -128,7 +111,6 @@ namespace UnityEngine.UI
 
         [SerializeField] private float m_MinValue, m_MaxValue = 1f, m_Value;
         public bool wholeNumbers;
-        public RectTransform fillRect, handleRect;
         public SliderEvent onValueChanged = new SliderEvent();
 
         public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value); } }
