@@ -58,6 +58,23 @@ namespace Game.Tests
             return output.ToString();
         }
 
+        /// <summary>Runs the action and returns what the game logged on standard error.</summary>
+        protected static string Logged(Action action)
+        {
+            TextWriter stderr = Console.Error;
+            var log = new StringWriter();
+            Console.SetError(log);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetError(stderr);
+            }
+            return log.ToString();
+        }
+
         /// <summary>Runs frames for the given game time.</summary>
         protected static void Wait(float seconds)
         {

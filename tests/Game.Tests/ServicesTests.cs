@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using TorviMex.Core;
 using UnityEngine;
 using UnityEngine.UI;
@@ -215,30 +214,20 @@ namespace Game.Tests
         [InlineData(false, true, false)]
         public void AnalyticsSendsOnlyWhenEnabledAndPresent(bool present, bool enabled, bool sent)
         {
-            TextWriter stderr = Console.Error;
-            var log = new StringWriter();
-            Console.SetError(log);
-            try
+            AnaliticsBehaviour analytics = null;
+            Host.Build(() =>
             {
-                AnaliticsBehaviour analytics = null;
-                Host.Build(() =>
-                {
-                    var go = new GameObject("Analytics");
-                    if (present)
-                        go.AddComponent<Analytics>();
-                    analytics = go.AddComponent<AnaliticsBehaviour>();
-                    analytics.IsEnabled = enabled;
-                });
-                Host.Frame();
+                var go = new GameObject("Analytics");
+                if (present)
+                    go.AddComponent<Analytics>();
+                analytics = go.AddComponent<AnaliticsBehaviour>();
+                analytics.IsEnabled = enabled;
+            });
+            Host.Frame();
 
-                analytics.PlayerPressedButton("Store", "ShowRewardedVideo");
+            string log = Logged(() => analytics.PlayerPressedButton("Store", "ShowRewardedVideo"));
 
-                Assert.Equal(sent, log.ToString().Contains("Analytics event: Button: Store | ShowRewardedVideo"));
-            }
-            finally
-            {
-                Console.SetError(stderr);
-            }
+            Assert.Equal(sent, log.Contains("Analytics event: Button: Store | ShowRewardedVideo"));
         }
     }
 }

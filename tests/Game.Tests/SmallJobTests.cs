@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -26,12 +25,8 @@ namespace Game.Tests
         /// <summary>Plays the example as Play does, and returns the game's log lines too.</summary>
         private static string Play(string commands, out string log)
         {
-            TextWriter stderr = Console.Error;
-            StringWriter error = new StringWriter();
-            Console.SetError(error);
-            string output = Play(commands);
-            Console.SetError(stderr);
-            log = error.ToString();
+            string output = null;
+            log = Logged(() => output = Play(commands));
             return output;
         }
 

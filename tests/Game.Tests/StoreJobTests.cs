@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using TorviMex.Core;
 using UnityEngine;
 using VELVADOR.NFS;
@@ -17,23 +16,6 @@ namespace Game.Tests
     /// </summary>
     public class StoreJobTests : GameTest
     {
-        /// <summary>Runs the action and returns what the game logged on standard error.</summary>
-        private static string Logged(Action action)
-        {
-            TextWriter stderr = Console.Error;
-            var log = new StringWriter();
-            Console.SetError(log);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetError(stderr);
-            }
-            return log.ToString();
-        }
-
         [Fact]
         public void UnpaidPurchasesFreeTheButtonsAndOnlyTheVideoPays()
         {
