@@ -72,8 +72,12 @@ namespace Example
 
             GameObject carSpot = Ui.Obj("CarSpot");
             Ui.Add<CarSpot>(carSpot);
-            Ui.Add<VisualUpgrade>(Ui.Obj("GarageCar", carSpot)).InGarage = true;
+            VisualUpgrade garageCar = Prefabs.Upgrades(Ui.Obj("GarageCar", carSpot));
+            garageCar.InGarage = true;
+            // The menu camera stands behind and above the car, facing it.
             var orbit = Ui.Add<OrbitAroundObject>(Ui.Obj("MenuCamera"));
+            orbit.transform.position = new Vector3(0f, 2f, -6f);
+            orbit.transform.LookAt(carSpot.transform);
             orbit.Target = carSpot.transform;
 
             // The menu logic stays outside the canvas, which the car orbit hides.
@@ -132,6 +136,12 @@ namespace Example
             info.AccelerationPriceLabel = UpgradePrice("EnginePrice", upgradeBar, UpgradePriceID);
             info.SpeedPriceLabel = UpgradePrice("SpeedPrice", upgradeBar, UpgradePriceID + 1);
             info.NitroPriceLaebel = UpgradePrice("NitroPrice", upgradeBar, UpgradePriceID + 2);
+            // One button per part group: the garage car shows the group's next part, after the last the first.
+            Btn("Neon", upgradeBar, "Neon", () => garageCar.SetNeon((garageCar.NeonIndex + 1) % garageCar.Neon.Length));
+            Btn("Exhausts", upgradeBar, "Exhausts", () => garageCar.SetExhausts((garageCar.ExhaustsIndex + 1) % garageCar.Exhausts.Length));
+            Btn("Spoilers", upgradeBar, "Spoilers", () => garageCar.SetSpoilers((garageCar.SpoilersIndex + 1) % garageCar.Spoilers.Length));
+            Btn("Tires", upgradeBar, "Tires", () => garageCar.SetTires((garageCar.TiresIndex + 1) % garageCar.Tires.Length));
+            Btn("Rims", upgradeBar, "Rims", () => garageCar.SetRims((garageCar.RimsIndex + 1) % garageCar.Rims.Length));
 
             // Pop-ups raised by notification ID: group completed (2 with all stars, 3 without) and leave the game (4).
             GameObject popups = Ui.Obj("Popups");

@@ -66,7 +66,7 @@ namespace Example
         }
 
         /// <summary>VisualUpgrade with five neon, exhaust, spoiler, tyre and rim choices.</summary>
-        private static VisualUpgrade Upgrades(GameObject car)
+        internal static VisualUpgrade Upgrades(GameObject car)
         {
             VisualUpgrade upgrade = Ui.Add<VisualUpgrade>(car);
             upgrade.Parent_Neon = Parts("Neon", car, 4, "Neon_Yellow", "Neon_White", "Neon_Red", "Neon_Green", "Neon_Blue");

@@ -150,12 +150,16 @@ public class RaceUI : MonoBehaviour, IRGKUI
         Racer_Detail player = GetPlayerDetail();
         int stars = !busted && player.RacerStanding <= 3 ? 4 - player.RacerStanding : 0;
 
+        // The summary shows this race's stars; the level then keeps its best.
         RaceLevelConfig level = database.RaceInformation.LevelConfig;
-        level.Stars = Mathf.Max(level.Stars, stars);
-        database.SaveGameProgress();
+        int best = Mathf.Max(level.Stars, stars);
+        level.Stars = stars;
 
         ShowResultsWindow();
         Summary.SetResult(stars > 0 ? SummaryScreen.ResultType.Completed : SummaryScreen.ResultType.Failed,
             player.RacerTotalTime, player.RacerStanding, busted);
+
+        level.Stars = best;
+        database.SaveGameProgress();
     }
 }

@@ -500,7 +500,7 @@ public class RaceUI_SplitScreen : MonoBehaviour, IRGKUI
 		}
 		
 		/// <summary>
-		/// One entry per racer in registration order, two rows each: a time or status line, then
+		/// One entry per racer in standing order, two rows each: a time or status line, then
 		/// the lap times.
 		/// </summary>
 		private void RenderResultsWindow(int windowID){			
@@ -523,8 +523,8 @@ public class RaceUI_SplitScreen : MonoBehaviour, IRGKUI
 							GUI.Label(new Rect(10, nameYpos, 55, 20), string.Format("{0:0}m",RemainingDistance), "PL_Time_White");
 						}			
 						
-						// The rank shown is the list index plus one, so it follows the list order
-						// rather than RacerStanding.
+						// The rank shown is the list index plus one; the race manager keeps the list
+						// in RacerStanding order.
 						GUI.Label(new Rect(65, nameYpos, 20, 20), (i+1).ToString()+".", "PL_Time_White");
 						GUI.Label(new Rect(90, nameYpos, 150, 20), RacerList[i].RacerName.ToString(), "PL_Label_White");
 						

@@ -169,7 +169,7 @@ namespace RacingGameKit
             Vector3 finish = FinishPoint != null ? FinishPoint.transform.position : transform.position;
             for (int i = 0; i < racers.Count; i++)
             {
-                Racer_Detail detail = RegisteredRacers[i];
+                Racer_Detail detail = racers[i].RacerDetail;
                 if (detail.RacerFinished || detail.RacerDestroyed)
                 {
                     continue;
@@ -198,6 +198,8 @@ namespace RacingGameKit
             {
                 running[i].RacerStanding = finishedCount + i + 1;
             }
+            // Kept in standing order, as the results windows rank the racers by their place in the list.
+            RegisteredRacers.Sort((a, b) => a.RacerStanding.CompareTo(b.RacerStanding));
 
             if (!IsRaceFinished && player1Detail != null && player1Detail.RacerFinished)
             {

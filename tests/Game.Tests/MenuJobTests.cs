@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
+using VELVADOR.NFS;
 using VELVADOR.UI;
 using WelbeVel.Events;
 using WelbeVel.UI;
@@ -64,13 +65,23 @@ namespace Game.Tests
         public void GarageBrowsesTheCars_AndAnUnlockedOneBecomesTheRacedCar()
         {
             PlayerPrefs.SetInt("CarUnlocked_Coupe", 1);
-            string output = Play("wait 1\nclick Next\nwait 1\nprefs\nclick Next\nwait 1\nprefs\nclick Previous\nclick Previous\nclick Previous\nwait 1\n");
+            string output = Play("wait 1\nclick Next\nwait 1\nprefs\nclick Next\nwait 1\nprefs\nclick Previous\nclick Previous\nclick Previous\nwait 1\n"
+                + "click Next\nclick Upgrade\nwait 1\nclick Neon\nclick Neon\nclick Rims\nprefs\n");
 
             InOrder(output, "CarName: Compact", "AccelerationBar: 44%", "TopSpeedBar: 48%", "NitroBar: 30%",
                 "CarName: Coupe", "AccelerationBar: 61%", "CurrentCar = Coupe",
                 "CarName: Sport", "CarPrice: 15000", "Lock: [Locked]", "NitroBar: 70%", "CurrentCar = Coupe",
                 "- Lock", "- CarPrice", "CarName: Compact");
             Assert.DoesNotContain("CurrentCar = Sport", output);
+
+            // The upgrade bar's part buttons store the next part, which the next launch shows again.
+            Assert.Contains("NeonIndex = 2", output);
+            Assert.Contains("RimsIndex = 1", output);
+            Host.Reset();
+            Play("");
+            VisualUpgrade car = UnityEngine.Object.FindObjectsOfType<VisualUpgrade>().Single();
+            Assert.Equal(new[] { 2 }, Enumerable.Range(0, 5).Where(i => car.Neon[i].NeonGO.All(g => g.activeSelf)));
+            Assert.Equal(new[] { 1 }, Enumerable.Range(0, 5).Where(i => car.Rims[i].RimsGO.All(g => g.activeSelf)));
         }
 
         [Fact]
@@ -117,10 +128,10 @@ namespace Game.Tests
         public void ClassicMenuSwitchesToEachPanelAndBackToTheMap()
         {
             PlayerPrefs.SetInt("MoneyPrefix", 1234);
-            string output = Play("load Menu\nclick Garage\nkey Escape\nclick Store\nclick Back\nclick Options\nclick Quit\nclick Back\n"
+            string output = Play("load Menu\nclick Garage\nkey Escape\nclick Store\nclick Video\nclick Video\nclick Back\nclick Options\nclick Quit\nclick Back\n"
                 + "click City\nclick Harbour\nkey Escape\nkey Escape\n");
 
-            InOrder(output, "scene: Menu", "Money: 1234", "Start: Start race", "City: City", "Title1: Small Coin Pack", "City: City",
+            InOrder(output, "scene: Menu", "Money: 1234", "Start: Start race", "City: City", "Title1: Small Coin Pack", "Money: 1484", "Money: 1734", "City: City",
                 "Sound: Sound on/off", "- Sound", "QuitMessage: Leave the game?", "City: City",
                 "Level1: Tutorial", "- Level1", "Level4: Harbour 1", "- Level4", "QuitMessage: Leave the game?");
         }

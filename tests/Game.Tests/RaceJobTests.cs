@@ -120,6 +120,9 @@ namespace Game.Tests
         public void ALostRaceFails_PaysTheLeast_AndUnlocksNothing()
         {
             Global.ControlID = 1;
+            RaceLevelConfig won = Database.GameProgressConfig.LevelGroups[0].Levels[1];
+            won.Stars = 3;
+            won.Save();
 
             string output = Play(ToRace + "wait 45\npress Throttle\nwait 20\nscreen\nprefs\n");
 
@@ -129,6 +132,8 @@ namespace Game.Tests
             Assert.Contains("Star1: 0%", output);
             Assert.Contains("MoneyPrefix = 1000", output);
             Assert.Contains("Level_City 3_Unlocked = 0", output);
+            // The summary shows this race's stars; the level keeps its best.
+            Assert.Contains("Level_City 2_Stars = 3", output);
         }
 
         [Fact]
@@ -224,6 +229,21 @@ namespace Game.Tests
             Assert.Contains("Level_City 3_Unlocked = 0", output);
             Assert.Equal(0, PlayerHealth.GetInstance().CurrentHealth);
             Assert.False(Object.FindObjectOfType<PoliceSound>().GetComponent<AudioSource>().isPlaying);
+        }
+
+        [Fact]
+        public void ABustWhileLeadingCountsAsFourthPlace()
+        {
+            Play(ToRace + "wait 12\n");
+            Assert.Equal(1, Player().GetComponent<Racer_Register>().RacerDetail.RacerStanding);
+
+            for (int i = 0; i < 4; i++)
+            {
+                PlayerHealth.GetInstance().HitThePlayer();
+            }
+
+            Assert.Equal("Postion: 4", GameObject.Find("Position").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal(1000, Global.Money);
         }
 
     }

@@ -134,6 +134,11 @@ namespace Game.Tests
             Assert.Contains("gui: Wrong Way!", output);
             Assert.Contains("gui: RACE RESULTS", output);
             Assert.Matches(@"gui: Player 1\s+gui: \[\d\d:\d\d:\d\d - \]", output);
+
+            // Player 2, starting first, finishes first and heads the results.
+            Host.Reset();
+            output = Play("load RaceSplit\nwait 3.2\npress Throttle2\nwait 3\npress Throttle1\nwait 25\nscreen\n");
+            Assert.Matches(@"gui: 1\.\s+gui: Player 2\s+(gui: .*\s+){2}gui: 2\.\s+gui: Player 1", output);
         }
 
         [Fact]

@@ -84,6 +84,11 @@ namespace VELVADOR.NFS
             evt.Parameters = new MetaData[] { balance };
 
             EventSystem.Instance.Raise(evt);
+
+            // The classic menu's profile, while it is open, shows the new balance too.
+            ProfileInformation profile = Object.FindObjectOfType<ProfileInformation>();
+            if (profile != null)
+                profile.UpdateProfileInformation();
         }
     }
 }

@@ -204,10 +204,6 @@ namespace VELVADOR.NFS
 
             // Counted for every result, including failures.
             RatingScript.LevelsPlayed += 1;
-            SetRewardAmount(pos, Database.RaceInformation.LevelConfig);
-
-            SetPostionText(pos);
-            SetTimeText(time);
 
             if (result == ResultType.Failed)
             {
@@ -237,6 +233,10 @@ namespace VELVADOR.NFS
                 }
                 analitics.RaceWon();
             }
+            SetRewardAmount(pos, Database.RaceInformation.LevelConfig);
+
+            SetPostionText(pos);
+            SetTimeText(time);
         }
 
         void SetStars(int stars)
