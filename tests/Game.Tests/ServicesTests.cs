@@ -203,6 +203,21 @@ namespace Game.Tests
                 Assert.Equal(service.Now, service.LoadLastRewardedDay());
         }
 
+        [Theory]
+        [InlineData("2024-12-31", "2025-01-01", 3)]
+        [InlineData("2024-06-15", "2025-06-16", 0)]
+        public void TheDayDifferenceCountsWholeDatesAcrossYears(string last, string now, int storedDayAfter)
+        {
+            var clock = new ClockService { Now = DateTime.Parse(now).AddHours(9) };
+            clock.SaveCurrentDay(2);
+            clock.SaveLastRewardedDay(DateTime.Parse(last).AddHours(20));
+            var controller = new DailyRewardController { Model = new DailyRewardModel(), View = new OfferView(), Service = clock };
+
+            controller.Init(7, true, true);
+
+            Assert.Equal(storedDayAfter, clock.LoadCurrentDay());
+        }
+
         private static T[] TwoDays<T>() where T : Component
         {
             return new[] { new GameObject("Day1").AddComponent<T>(), new GameObject("Day2").AddComponent<T>() };

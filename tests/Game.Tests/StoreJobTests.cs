@@ -1,12 +1,6 @@
-using System;
 using TorviMex.Core;
 using UnityEngine;
 using VELVADOR.NFS;
-using WelbeVel.GamerServices.DailyReward.Controller;
-using WelbeVel.GamerServices.DailyReward.Model;
-using WelbeVel.GamerServices.DailyReward.Service;
-using WelbeVel.GamerServices.DailyReward.View;
-using WelbeVel.Utility;
 using Xunit;
 
 namespace Game.Tests
@@ -80,46 +74,6 @@ namespace Game.Tests
             Assert.Contains("- Day1", output);
             Assert.Contains("MoneyPrefix = 100", output);
             Assert.Contains("REWARDED_DAY_PREFIX = 1", output);
-        }
-
-        /// <summary>The streak in PlayerPrefs as the game keeps it, with a fixed trusted time.</summary>
-        private sealed class Clock : IDailyRewardService
-        {
-            private readonly DailyRewardService prefs = new DailyRewardService { LoadSave = new PlayerPrefsLoadSave() };
-
-            public DateTime Now;
-
-            public ILoadSave LoadSave { get { return prefs.LoadSave; } set { } }
-            public int LoadCurrentDay() { return prefs.LoadCurrentDay(); }
-            public DateTime LoadLastRewardedDay() { return prefs.LoadLastRewardedDay(); }
-            public void SaveCurrentDay(int day) { prefs.SaveCurrentDay(day); }
-            public void SaveLastRewardedDay(DateTime time) { prefs.SaveLastRewardedDay(time); }
-            public DateTime GetSecureTime() { return Now; }
-        }
-
-        private sealed class NoView : IDailyRewardView
-        {
-            public event Action OnClaimReward { add { } remove { } }
-            public IDailyRewardModel Model { get; set; }
-            public void SetRewardTitles(string[] titles) { }
-            public void SetRewardAmounts(string[] amounts) { }
-            public void UpdateView() { }
-            public void ShowAvailable() { }
-        }
-
-        [Theory]
-        [InlineData("2024-12-31", "2025-01-01", 3)]
-        [InlineData("2024-06-15", "2025-06-16", 0)]
-        public void TheDayDifferenceCountsWholeDatesAcrossYears(string last, string now, int storedDayAfter)
-        {
-            var clock = new Clock { Now = DateTime.Parse(now).AddHours(9) };
-            clock.SaveCurrentDay(2);
-            clock.SaveLastRewardedDay(DateTime.Parse(last).AddHours(20));
-            var controller = new DailyRewardController { Model = new DailyRewardModel(), View = new NoView(), Service = clock };
-
-            controller.Init(7, true, true);
-
-            Assert.Equal(storedDayAfter, clock.LoadCurrentDay());
         }
     }
 }
