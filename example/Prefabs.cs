@@ -84,6 +84,8 @@ namespace Example
         private static GameObject SmartAI(string name)
         {
             GameObject car = Car(name, "AI");
+            // The car's own drag, which RubberBand raises while the car is far ahead.
+            car.GetComponent<Rigidbody>().drag = 0.05f;
             Ui.Add<SmartAICar>(car);
             SmartAIHelper helper = Ui.Add<SmartAIHelper>(car);
             helper.EngineTorqueCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0.6f));

@@ -24,7 +24,8 @@ namespace Example
         {
             GameObject managerObject = Ui.Obj("_RaceManager");
             Race_Manager manager = Ui.Add<Race_Manager>(managerObject);
-            Ui.Add<RaceUI_SplitScreen>(managerObject);
+            RaceUI_SplitScreen ui = Ui.Add<RaceUI_SplitScreen>(managerObject);
+            ui._ShowWrongWay = true;
             manager.RacePlayers = 2;
             manager.Player1 = Player(1, -3f);
             manager.Player2 = Player(2, 3f);

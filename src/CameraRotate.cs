@@ -59,6 +59,9 @@ public class CameraRotate : MonoBehaviour
 		OpenBtn.Callback -= OpenCallback;
 		CloseBtn.Callback -= CloseCallback;
 
+		// The flare's normal tint goes back on the shared material, so OnEnable reads it again.
+		SetLensFlareColor(lensFlameColor);
+
 		EventSystem.Instance.RemoveListener<CustomActionEvent>(OnBackbuttonPressed);
     }
 
@@ -81,6 +84,8 @@ public class CameraRotate : MonoBehaviour
 		SetGameObjectState(OpenBtn.gameObject, false);
 		SetGameObjectState(CloseBtn.gameObject, true);
 
+		// Hint timers left from an earlier opening would show or hide this one's hint.
+		CancelInvoke();
 		Invoke("ShowText",DelayShowText);
 		// The hide is timed from the open: delay, then fade-in, then the wait, e.g. 0.5 + 0.5 + 3
 		// = 4 seconds.
@@ -102,6 +107,9 @@ public class CameraRotate : MonoBehaviour
 
 		OrbitClass.SetState(false);
         SetLensFlareColor(lensFlameColor);
+
+		CancelInvoke();
+		HideText();
 
 		// Back presses run this even when the orbit view is not open, which shows the menu and
 		// resets the flow to Base.

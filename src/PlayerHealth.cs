@@ -78,8 +78,8 @@ public class PlayerHealth : MonoBehaviour {
 
         PlaySound();
 
-        // Not guarded, so further hits after death raise OnPlayerDied again.
-        if (currentHealth <= 0)
+        // Only the hit that takes health to zero or below raises OnPlayerDied.
+        if (currentHealth <= 0 && currentHealth + DamageReceived > 0)
         {
             PlayerDied();
         }

@@ -210,7 +210,8 @@ public class PoliceSound : MonoBehaviour
     {
         if (player != null)
         {
-            if (polices != null && polices.Count > 0)
+            // Once the race is finished the siren stays off.
+            if (polices != null && polices.Count > 0 && (RaceManager == null || !RaceManager.IsRaceFinished))
             {
                 if (!cachedSource.isPlaying)
                 { 

@@ -127,7 +127,7 @@ public class RaceUI_SplitScreen : MonoBehaviour, IRGKUI
 		{
 				//SETUP PLAYERS
 				if(!racersFound){				
-						if(_RaceManager.Player1!=null || _RaceManager.Player1!=null){
+						if(_RaceManager.Player1!=null && _RaceManager.Player2!=null){
 							
 							Racer_Register regPlayer1 = _RaceManager.Player1.gameObject.GetComponent(typeof(Racer_Register)) as Racer_Register;
 							if(regPlayer1!=null){
@@ -217,14 +217,14 @@ public class RaceUI_SplitScreen : MonoBehaviour, IRGKUI
 						// players' windows apart.
 						if(_ShowPlacementWindow){
 							//P1 & P2
-							windowPlacementP1 = GUI.Window(800, windowPlacementP1, RenderPlacementWindowP1, string.Empty, "PlacementWindowStyle");
-							windowPlacementP2 = GUI.Window(801, windowPlacementP2, RenderPlacementWindowP2, string.Empty, "PlacementWindowStyle");
+							if(Player1!=null) windowPlacementP1 = GUI.Window(800, windowPlacementP1, RenderPlacementWindowP1, string.Empty, "PlacementWindowStyle");
+							if(Player2!=null) windowPlacementP2 = GUI.Window(801, windowPlacementP2, RenderPlacementWindowP2, string.Empty, "PlacementWindowStyle");
 						}
 						
 						if(_ShowTimeWindow){
 							//P1 & P2
-							windowTimeP1 = GUI.Window(850, windowTimeP1, RenderLapWindowP1, string.Empty, "LapWindowStyle");
-							windowTimeP2 = GUI.Window(851, windowTimeP2, RenderLapWindowP2, string.Empty, "LapWindowStyle");
+							if(Player1!=null) windowTimeP1 = GUI.Window(850, windowTimeP1, RenderLapWindowP1, string.Empty, "LapWindowStyle");
+							if(Player2!=null) windowTimeP2 = GUI.Window(851, windowTimeP2, RenderLapWindowP2, string.Empty, "LapWindowStyle");
 						}						
 						
 						// The countdown, image and GO! windows all use id 999. Only one of them is
@@ -250,11 +250,11 @@ public class RaceUI_SplitScreen : MonoBehaviour, IRGKUI
 								windowCheckPointTimer = GUI.Window(5, windowCheckPointTimer, RenderCheckPointTimer, string.Empty, "LapWindowStyle");
 						}
 
-						if(Player1.RacerWrongWay){
+						if(_ShowWrongWay && Player1!=null && Player1.RacerWrongWay){
 								windowWrongP1 = GUI.Window(900, windowWrongP1, RenderWrongWayWindowP1, string.Empty, "TransparentWindow");
 						}
 
-						if(Player2.RacerWrongWay){
+						if(_ShowWrongWay && Player2!=null && Player2.RacerWrongWay){
 								windowWrongP2 = GUI.Window(901, windowWrongP2, RenderWrongWayWindowP2, string.Empty, "TransparentWindow");
 						}
 				}
@@ -602,7 +602,7 @@ public class RaceUI_SplitScreen : MonoBehaviour, IRGKUI
 								// Only the value 2 gives two fraction digits; any other value
 								// falls to the single-digit format.
 								if(FractionDecimals==2){ sFormat = string.Format("{0:00}:{1:00}:{2:00}",Minutes, Seconds, FractionSecs); }
-								else{ sFormat = string.Format("{0:00}:{1:00}:{2:0}",Minutes, Seconds, FractionSecs); }
+								else{ sFormat = string.Format("{0:00}:{1:00}:{2:0}",Minutes, Seconds, Mathf.Floor(FractionSecs/10)); }
 						}
 					else
 						sFormat = string.Format("{0:00}:{1:00}", Minutes, Seconds);

@@ -97,7 +97,8 @@ public class RatingScript : MonoBehaviour
     void Update()
     {
 
-        if (!IsEnabled)
+        // After an answer the window fades out and DelayedAction destroys it.
+        if (!IsEnabled && !isShowing)
         {
             DestroyRate();
         }
@@ -176,14 +177,13 @@ public class RatingScript : MonoBehaviour
 
     private IEnumerator AnimateOut()
     {
-        // The alpha starts at the clamped AnimateOutTime. With 0.5 the fade begins at half
-        // opacity.
+        // The alpha falls from 1 to 0 over AnimateOutTime.
         float counter = AnimateOutTime;
 
         while (counter > 0)
         {
             counter -= Time.deltaTime;
-            CanvasGroup.alpha = Mathf.Clamp(counter, 0, 1);
+            CanvasGroup.alpha = Mathf.Clamp(counter / AnimateOutTime, 0, 1);
             yield return null;
         }
         CanvasGroup.alpha = 0;

@@ -38,13 +38,13 @@ public static class LeanTween
         return tween;
     }
 
-    /// <summary>Tweens the local position from its value when the tween starts.</summary>
+    /// <summary>Tweens the anchored position from its value when the tween starts.</summary>
     public static LTDescr move(RectTransform rectTransform, Vector3 to, float time)
     {
         LTDescr tween = Add(rectTransform.gameObject, time);
         Vector3 from = Vector3.zero;
-        tween.start = () => from = rectTransform.localPosition;
-        tween.apply = ratio => rectTransform.localPosition = Vector3.Lerp(from, to, ratio);
+        tween.start = () => from = rectTransform.anchoredPosition3D;
+        tween.apply = ratio => rectTransform.anchoredPosition3D = Vector3.Lerp(from, to, ratio);
         return tween;
     }
 

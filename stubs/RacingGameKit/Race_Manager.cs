@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace RacingGameKit
 {
-    public enum RaceTypeEnum { Sprint }
+    public enum RaceTypeEnum { Sprint, Circuit }
 
     /// <summary>Kept for the caller's setting; the stand-in spawns in order.</summary>
     public enum eAISpawnMode { Random }
@@ -17,9 +17,9 @@ namespace RacingGameKit
     public enum eAINamingMode { Random }
 
     /// <summary>
-    /// Runs one sprint race: InitRace spawns and registers the racers, StartRace counts down
-    /// through the IRGKUI on this GameObject, then every frame keeps each racer's Racer_Detail
-    /// until Player1 reaches the FinishPoint.
+    /// Runs one race, a sprint or a circuit run as one lap: InitRace spawns and registers the
+    /// racers, StartRace counts down through the IRGKUI on this GameObject, then every frame keeps
+    /// each racer's Racer_Detail until Player1 reaches the FinishPoint.
     /// </summary>
     public class Race_Manager : MonoBehaviour
     {

@@ -26,6 +26,9 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         private static int building, prefabbing;
 
+        /// <summary>True while a scene or prefab is being built.</summary>
+        internal static bool Building { get { return building > 0 || prefabbing > 0; } }
+
         /// <summary>False once Application.Quit was called.</summary>
         public static bool Running { get; internal set; } = true;
 

@@ -12,6 +12,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { Host.Invokes.Add(new Host.Timer(this, methodName, time)); }
 
+        public void CancelInvoke() { Host.Invokes.RemoveAll(t => t.owner == this); }
         public void CancelInvoke(string methodName) { Host.Invokes.RemoveAll(t => t.owner == this && t.method == methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartRoutine(this, routine); }

@@ -124,9 +124,14 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The transform of a UI element.</summary>
+    /// <summary>
+    /// The transform of a UI element. The stand-in keeps every element's anchors on its parent's
+    /// pivot, so the anchored position is the local position.
+    /// </summary>
     public class RectTransform : Transform
     {
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
+
+        public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
     }
 }

@@ -104,6 +104,20 @@ namespace Game.Tests
             Assert.Equal(0, shown.First());
             Assert.Equal(100, shown.Last());
             Assert.Contains(shown, money => money > 0 && money < 100);
+
+            // A change to the same balance does not hold up the next one.
+            Global.AddMoney(0);
+            Global.AddMoney(50);
+            Wait(1f);
+            Assert.Equal("150", GameObject.Find("Money").GetComponent<Text>().text);
+        }
+
+        [Fact]
+        public void QuickCarChangesLeaveTheBarsOnTheLastCar()
+        {
+            string output = Play("wait 1\nclick Next\nclick Previous\nwait 1\nscreen\n");
+
+            Assert.Equal("44", Regex.Matches(output, @"AccelerationBar: (\d+)%").Last().Groups[1].Value);
         }
 
         [Fact]
@@ -134,6 +148,21 @@ namespace Game.Tests
             InOrder(output, "scene: Menu", "Money: 1234", "Start: Start race", "City: City", "Title1: Small Coin Pack", "Money: 1484", "Money: 1734", "City: City",
                 "Sound: Sound on/off", "- Sound", "QuitMessage: Leave the game?", "City: City",
                 "Level1: Tutorial", "- Level1", "Level4: Harbour 1", "- Level4", "QuitMessage: Leave the game?");
+        }
+
+        [Fact]
+        public void AClassicMenuWithoutPanelButtonsStillSetsUp()
+        {
+            VELVADOR.NFS.MainMenu menu = null;
+            string log = Logged(() => Host.Build(() =>
+            {
+                menu = new GameObject("Menu").AddComponent<VELVADOR.NFS.MainMenu>();
+                menu.btns = new Image[0];
+            }));
+            log += Logged(menu.MoreGames);
+
+            Assert.DoesNotContain("Exception", log);
+            Assert.Contains("Application.OpenURL", log);
         }
 
         [Fact]

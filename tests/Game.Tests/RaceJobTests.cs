@@ -117,6 +117,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheRubberBandLeavesTheCarsOwnDragUnlessFarAhead()
+        {
+            Play(ToRace + "wait 10\n");
+
+            RubberBand[] unlimited = Racers().Select(r => r.GetComponent<RubberBand>()).Where(band => band != null && (band.inRange || !band.inFrontOfTarget)).ToArray();
+            Assert.NotEmpty(unlimited);
+            Assert.All(unlimited, band => Assert.Equal(Resources.Load<GameObject>("Opponents/AICar1").GetComponent<Rigidbody>().drag, band.GetComponent<Rigidbody>().drag));
+        }
+
+        [Fact]
+        public void TheBrakePedalAloneReversesAtFullPower()
+        {
+            Global.ControlID = 1;
+
+            string output = Play(ToRace + "wait 7\npress Brake\nwait 2\nscreen\n");
+
+            // A third of the brake reverses at about 20 km/h by then.
+            Assert.True(int.Parse(Regex.Matches(output, @"Speed: (\d+) KM/H").Last().Groups[1].Value) > 40);
+        }
+
+        [Fact]
+        public void ACircuitLevelIsRacedAsACircuit()
+        {
+            Database.GameProgressConfig.Unlock(Database.GameProgressConfig.LevelGroups[0].Levels[2]);
+
+            Play("click Race\nclick City\nclick Play3\nwait 4\n");
+
+            Assert.Equal(RaceTypeEnum.Circuit, Object.FindObjectOfType<Race_Manager>().RaceType);
+        }
+
+        [Fact]
         public void ALostRaceFails_PaysTheLeast_AndUnlocksNothing()
         {
             Global.ControlID = 1;

@@ -1,5 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading.Tasks;
 using TorviMex.Core;
 using UnityEngine;
 using UnityEngine.UI;
@@ -176,9 +181,10 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(0, -1, true, true, 0, 1)]
+        [InlineData(0, 0, true, true, -1, 0)]
         [InlineData(2, 1, true, true, 2, 3)]
         [InlineData(2, 0, true, true, -1, 2)]
-        [InlineData(2, -1, true, true, -1, 2)]
+        [InlineData(2, -1, true, true, 2, 3)]
         [InlineData(2, 3, true, true, -1, 0)]
         [InlineData(2, 3, false, true, 2, 3)]
         [InlineData(6, 1, true, true, 6, 0)]
@@ -216,6 +222,75 @@ namespace Game.Tests
             controller.Init(7, true, true);
 
             Assert.Equal(storedDayAfter, clock.LoadCurrentDay());
+        }
+
+        [Fact]
+        public void TheLastRewardTimeReadsTheSameAfterTheLocaleChanges()
+        {
+            var service = new DailyRewardService { LoadSave = new PlayerPrefsLoadSave() };
+            var time = new DateTime(2024, 6, 15, 12, 30, 0);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                service.SaveLastRewardedDay(time);
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                Assert.Equal(time, service.LoadLastRewardedDay());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void ASilentTimeServerDoesNotHoldUpTheStart()
+        {
+            var server = new TcpListener(IPAddress.Loopback, 13);
+            server.Start();
+            try
+            {
+                Task<DateTime> time = Task.Run(() => new DailyRewardService().GetSecureTime());
+                Assert.True(time.Wait(15000));
+                Assert.Equal(DateTime.MinValue, time.Result);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void TheRewardWindowWorksWithUnsetSlots_AndAStreakPastTheRewardsGetsTheLast()
+        {
+            DailyRewardMediator mediator = null;
+            DailyRewardView view = null;
+            string log = Logged(() =>
+            {
+                Host.Build(() =>
+                {
+                    var go = new GameObject("DailyReward");
+                    view = go.AddComponent<DailyRewardView>();
+                    view.CanvasGroup = go.AddComponent<CanvasGroup>();
+                    view.ClaimButton = new GameObject("Claim").AddComponent<Button>();
+                    view.RewardTitleLabels = new[] { null, new GameObject("Title2").AddComponent<Text>() };
+                    view.RewardAmountLabels = new[] { new GameObject("Amount1").AddComponent<Text>(), null };
+                    view.RewardIconImages = new Image[2];
+                    view.BorderImages = new Image[2];
+                    mediator = go.AddComponent<DailyRewardMediator>();
+                    mediator.MaxDays = 2;
+                    mediator.Rewards = new[] { new RewardModel { Name = "Day 1", Amount = 100 }, new RewardModel { Name = "Day 2", Amount = 200 } };
+                });
+                Host.Frame();
+                view.Show();
+                view.ClaimButton.onClick.Invoke();
+            });
+            Assert.DoesNotContain("Exception", log);
+            Assert.Equal(100, Global.Money);
+
+            typeof(DailyRewardMediator).GetField("day", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mediator, 2);
+            view.ClaimButton.onClick.Invoke();
+            Assert.Equal(300, Global.Money);
         }
 
         private static T[] TwoDays<T>() where T : Component

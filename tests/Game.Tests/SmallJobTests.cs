@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using RacingGameKit;
 using UnityEngine;
 using UnityEngine.UI;
 using VELVADOR.NFS;
@@ -51,6 +52,7 @@ namespace Game.Tests
             AudioSource music = Find<CarAudio>().GetComponent<AudioSource>();
             Assert.True(music.isPlaying);
             Assert.Equal(0f, music.volume);
+            Assert.True(music.loop);
         }
 
         [Theory]
@@ -75,6 +77,15 @@ namespace Game.Tests
             Assert.Contains("TotalTimePrefix_1 = 10", output);
             Assert.Single(Regex.Matches(output, "CounterPrefix_1"));
             Assert.Contains("TimerFill: 100%", output);
+
+            // The finished timer does not start again when its object is switched off and on.
+            GameObject timer = Find<VELVADOR.NFS.Timer>().gameObject;
+            log += Logged(() =>
+            {
+                timer.SetActive(false);
+                timer.SetActive(true);
+                Wait(1f);
+            });
             Assert.Single(Regex.Matches(log, "Timer Ready!"));
         }
 
@@ -100,6 +111,31 @@ namespace Game.Tests
             }
             VisualUpgrade player = cars.Single(c => c.InRace);
             Assert.True(player.Neon[2].NeonGO[0].activeSelf && player.Rims[4].RimsGO[0].activeSelf);
+        }
+
+        [Fact]
+        public void ACarWithFewerPartsThanItsSlotsShowsTheChosenOnes()
+        {
+            VisualUpgrade car = null;
+            string log = Logged(() => Host.Build(() =>
+            {
+                car = new GameObject("Car").AddComponent<VisualUpgrade>();
+                car.InGarage = true;
+                car.Parent_Neon = new GameObject("Neon");
+                car.Parent_Exhaust = new GameObject("Exhausts");
+                foreach (string part in new[] { "Neon_Red", "Neon_Red", "Side_Exhaust" })
+                    new GameObject(part).transform.parent = (part == "Side_Exhaust" ? car.Parent_Exhaust : car.Parent_Neon).transform;
+                car.SetAllObjects();
+            }));
+            log += Logged(() =>
+            {
+                car.SetNeon(2);
+                car.SetExhausts(2);
+            });
+
+            Assert.DoesNotContain("Exception", log);
+            Assert.All(car.Neon[2].NeonGO.Take(2), piece => Assert.True(piece.activeSelf));
+            Assert.True(car.Exhausts[2].activeSelf);
         }
 
         [Fact]
@@ -133,12 +169,32 @@ namespace Game.Tests
             Assert.Contains("gui: 2/2", output);
             Assert.Contains("gui: Wrong Way!", output);
             Assert.Contains("gui: RACE RESULTS", output);
-            Assert.Matches(@"gui: Player 1\s+gui: \[\d\d:\d\d:\d\d - \]", output);
+            Assert.Matches(@"gui: Player 1\s+gui: \[\d\d:\d\d:\d - \]", output);
 
             // Player 2, starting first, finishes first and heads the results.
             Host.Reset();
             output = Play("load RaceSplit\nwait 3.2\npress Throttle2\nwait 3\npress Throttle1\nwait 25\nscreen\n");
             Assert.Matches(@"gui: 1\.\s+gui: Player 2\s+(gui: .*\s+){2}gui: 2\.\s+gui: Player 1", output);
+        }
+
+        [Fact]
+        public void TheTwoPlayerScreenDrawsEachPlayerOnceThereIsOne()
+        {
+            Race_Manager manager = null;
+            Host.Build(() =>
+            {
+                manager = new GameObject("_RaceManager").AddComponent<Race_Manager>();
+                manager.gameObject.AddComponent<RaceUI_SplitScreen>();
+                manager.Player1 = new GameObject("Player1");
+                manager.InitRace();
+            });
+            string log = Logged(() => Wait(0.2f));
+            // Player 2 comes later, and without a Racer_Register.
+            manager.Player2 = new GameObject("Player2");
+            log += Logged(() => Wait(0.2f));
+
+            Assert.DoesNotContain("Exception", log);
+            Assert.Contains("1/1", GUI.Drawn);
         }
 
         [Fact]
@@ -180,24 +236,35 @@ namespace Game.Tests
             return level;
         }
 
+        /// <summary>
+        /// A car's automatically set up sound with these engine levels and turbo, backfire and nitro
+        /// effects; its controller stands still at full throttle.
+        /// </summary>
+        private static AdvancedAudio EngineSound(params AdvancedAudio.RPMLevel[] levels)
+        {
+            AdvancedAudio audio = null;
+            Host.Build(() =>
+            {
+                audio = new GameObject("Car").AddComponent<RCCCarControllerV2>().gameObject.AddComponent<AdvancedAudio>();
+                audio.AutomaticSetup = true;
+                audio.TurboPopHigh = audio.BackfireShort = audio.Nitro = new AudioClip { name = "Effect" };
+                Set(audio, "RevUpVolume", AnimationCurve.Linear(0f, 1f, 1f, 1f));
+                Set(audio, "RPMLevels", new List<AdvancedAudio.RPMLevel>(levels));
+            });
+            RCCCarControllerV2 car = audio.GetComponent<RCCCarControllerV2>();
+            car.enabled = false;
+            car.motorInput = 1f;
+            return audio;
+        }
+
         [Theory]
         [InlineData(2750f, 0.125f, 1.917f, 0.375f, 1.25f)]
         [InlineData(4000f, 0f, 1.833f, 0.5f, 1.667f)]
         public void EngineLevelsTakePitchFromTheRpmAndCrossFadeWhereTheyOverlap(float rpm, float lowVolume, float lowPitch, float highVolume, float highPitch)
         {
-            AdvancedAudio audio = null;
-            RCCCarControllerV2 car = null;
-            Host.Build(() =>
-            {
-                car = new GameObject("Car").AddComponent<RCCCarControllerV2>();
-                audio = car.gameObject.AddComponent<AdvancedAudio>();
-                audio.AutomaticSetup = true;
-                Set(audio, "RevUpVolume", AnimationCurve.Linear(0f, 1f, 1f, 1f));
-                Set(audio, "RPMLevels", new List<AdvancedAudio.RPMLevel> { Level(0f, 3000f), Level(2000f, 5000f) });
-            });
+            AdvancedAudio audio = EngineSound(Level(0f, 3000f), Level(2000f, 5000f));
+            RCCCarControllerV2 car = audio.GetComponent<RCCCarControllerV2>();
             audio.SetSoundState(true, 1f);
-            car.enabled = false;
-            car.motorInput = 1f;
             car.EngineRPM = 2500f;
             Host.Frame();
             car.EngineRPM = rpm;
@@ -206,6 +273,25 @@ namespace Game.Tests
             AudioSource[] channels = audio.GetComponentsInChildren<AudioSource>().Where(s => s.name.StartsWith("audio_channel")).ToArray();
             Assert.Equal(new[] { "On0", "On2000" }, channels.Select(s => s.clip.name));
             Assert.Equal(new[] { lowVolume, lowPitch, highVolume, highPitch }, new[] { channels[0].mute ? 0f : channels[0].volume, channels[0].pitch, channels[1].volume, channels[1].pitch }.Select(v => (float)Math.Round(v, 3)));
+        }
+
+        [Fact]
+        public void TheEffectSoundsFollowTheSoundSwitch()
+        {
+            AdvancedAudio audio = EngineSound(Level(0f, 8000f));
+            AudioSource[] effects = audio.GetComponentsInChildren<AudioSource>().Where(s => new[] { "audio_turbo", "audio_backfire", "audio_nitro" }.Contains(s.name)).ToArray();
+            AudioSource engine = audio.GetComponentsInChildren<AudioSource>().First(s => s.name == "audio_channel1");
+
+            audio.SetSoundState(true, 0.6f);
+            Host.Frame();
+            Assert.Equal(3, effects.Length);
+            Assert.All(effects, s => Assert.Equal(0.6f, s.volume));
+            Assert.Equal(0.3f, engine.volume, 3);
+
+            audio.SetSoundState(false, 0.6f);
+            Host.Frame();
+            Assert.All(effects, s => Assert.Equal(0f, s.volume));
+            Assert.Equal(0f, engine.volume);
         }
 
         [Fact]
@@ -223,9 +309,9 @@ namespace Game.Tests
                 panel.Labels = new[] { group.gameObject.AddComponent<Text>() };
                 ok = new GameObject("Ok").AddComponent<Button>();
                 ok.gameObject.AddComponent<Text>();
-                panel.Buttons = new[] { ok };
+                panel.Buttons = new[] { ok, new GameObject("Cancel").AddComponent<Button>() };
             });
-            int runs = 0;
+            int runs = 0, laterRuns = 0;
             var wrapper = new UnityActionWrapper { Action = () => runs++, ButtonLabel = "Great", ClosePanelAfterAction = true };
 
             EventSystem.Instance.Raise(new NotificationEvent { ID = 7, OverrideValues = true, Messages = new[] { "Other" } });
@@ -237,6 +323,12 @@ namespace Game.Tests
             ok.onClick.Invoke();
             Assert.Equal(1, runs);
             Assert.Equal(0f, panel.CanvasGroup.alpha);
+
+            // A later notification's action replaces the earlier one.
+            var later = new UnityActionWrapper { Action = () => laterRuns++, ButtonLabel = "Again", ClosePanelAfterAction = true };
+            EventSystem.Instance.Raise(new NotificationEvent { ID = 6, OverrideValues = true, Wrappers = new[] { later } });
+            ok.onClick.Invoke();
+            Assert.Equal(new[] { 1, 1 }, new[] { runs, laterRuns });
         }
 
         [Fact]

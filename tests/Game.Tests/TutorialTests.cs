@@ -93,6 +93,14 @@ namespace Game.Tests
             Assert.NotEqual(paused, race.Player1.transform.position);
         }
 
+        [Fact]
+        public void ATutorialLeftMidwayDoesNotHoldBackTheNextRace()
+        {
+            Play("click Race\nclick City\nclick Play1\nwait 2\nload Menu2\nclick Race\nclick City\nclick Play2\nwait 8\n");
+
+            Assert.True(UnityEngine.Object.FindObjectOfType<Race_Manager>().IsRaceStarted);
+        }
+
         private static void Click(string name)
         {
             GameObject.Find(name).GetComponent<Button>().onClick.Invoke();

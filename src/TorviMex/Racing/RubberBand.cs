@@ -39,7 +39,7 @@ namespace TorviMex.Racing
 		RubberBandState rubberBandFactor;
 		public float BehindTargetCloseFactor;
 		/// <summary>
-		/// Never assigned here, so DisableLimit resets drag to 0 unless this is set elsewhere.
+		/// The rigidbody's own drag, taken in Awake; DisableLimit puts it back.
 		/// </summary>
 		float dragDefault;
 		public float BehindTargetFarFactor = 0.04f;
@@ -62,6 +62,7 @@ namespace TorviMex.Racing
 		{
 			thisRigidbody = GetComponent<Rigidbody>();
 			thisTransform = GetComponent<Transform>();
+			dragDefault = thisRigidbody.drag;
 		}
 		
 		
@@ -92,19 +93,18 @@ namespace TorviMex.Racing
 				DisableLimit();
 				DEBUGBOOSTING = false;
 			}
-
-			// The boost is a force added every frame while out of range and behind, so its
-			// strength depends on the frame rate.
-			if(!inRange && behindOfTarget)
-			{
-				EnableBoost();
-			}
 		}
 		
 		private void FixedUpdate()
 		{
 			if(!isEnabled)
 				return;
+
+			// The boost is a force added every physics step while out of range and behind.
+			if(!inRange && behindOfTarget)
+			{
+				EnableBoost();
+			}
 		}
 		
 		private void CheckDistanceWithTarget()

@@ -56,6 +56,9 @@ namespace VELVADOR.NFS
 
 		void Start()
 		{
+			// The loop setting applies whether music starts on or off.
+			SetupAudioSource();
+
 			if (!MusicState)
 			{
 				isEnabled = false;
@@ -63,7 +66,6 @@ namespace VELVADOR.NFS
 				return;
 			}
 			
-			SetupAudioSource();
 			isEnabled = true;
 		}
 

@@ -281,7 +281,7 @@ namespace VELVADOR.NFS
 
         void GetAllPanelButtons()
         {
-            if (btns != null)
+            if (btns != null && btns.Length > 0)
             {
                 beginColor = btns[0].color;
             }

@@ -190,7 +190,7 @@ namespace VELVADOR.NFS
         
         private void LateUpdate()
         {
-            if (DEBUG)
+            if (DEBUG && NitroController != null)
             {
                 // Debug only: Backspace holds nitro, and while DEBUG is on, every frame without it
                 // releases nitro.
@@ -230,9 +230,10 @@ namespace VELVADOR.NFS
                     CarController.motorInput = Mathf.Lerp(CarController.motorInput, 0f, Time.deltaTime * 10f);
                 }
             }
-            else
+            else if (!brakeTouched)
             {
-                // Letting go of the throttle cuts motor input at once, with no ramp down.
+                // Letting go of the throttle cuts motor input at once, with no ramp down; a held
+                // brake keeps it, so HandleBrake can ramp it down to -1.
                 CarController.motorInput = 0f;
             }
         }

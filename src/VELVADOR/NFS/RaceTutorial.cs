@@ -104,6 +104,7 @@ namespace VELVADOR.NFS
             }
             else
             {
+                IsInTutorial = false;
                 this.Controls.Init();
                 Destroy(base.gameObject);
             }
@@ -112,9 +113,8 @@ namespace VELVADOR.NFS
         private void ChoosControls()
         {
             this.SetPanelState(this.Choose_Controls, true);
-            // Control3 is coloured as the used one when this panel opens, whatever controlID
-            // holds.
-            this.SetButtonColor(this.Control3.@image, this.ControlsUsedColor);
+            // The stored scheme's button is coloured as the used one when this panel opens.
+            this.SetButtonStatesOfControlsButtons();
         }
 
         private void ChooseMetric()

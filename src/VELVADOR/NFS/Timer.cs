@@ -125,6 +125,7 @@ namespace VELVADOR.NFS
 
 		public void ResetTimer()
 		{
+			isRunning = false;
 			counter = 0;
 			totalTime = 0;
 			PlayerPrefs.DeleteKey(counterPrefix);

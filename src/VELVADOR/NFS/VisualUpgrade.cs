@@ -182,6 +182,8 @@ namespace VELVADOR.NFS {
 			
 			for (int i = 0; i < list.Length; i++)
 			{
+				// A part missing from the parent leaves its slot null.
+				if (list[i] == null) continue;
 				if (i == index)
 				{
 					list[i].SetActive(true);
@@ -275,8 +277,9 @@ namespace VELVADOR.NFS {
 		{
 			if(list == null || list.Length <= 0) return;
 			
+			// A group with fewer pieces than slots keeps null in the rest.
 			foreach(GameObject g in list) {
-				g.SetActive(onOff);
+				if(g != null) g.SetActive(onOff);
 			}
 		}
 		

@@ -28,8 +28,8 @@ namespace VELVADOR.RGK
 
         private bool volumeState;
         /// <summary>
-        /// Master volume from SetSoundState; stays 0 until that is called, so channels made before
-        /// then start silent.
+        /// Master volume from SetSoundState, 0 while the sound is off and until that is first
+        /// called.
         /// </summary>
         private float volumeFactor;
         private float EngineThrootle;
@@ -514,7 +514,7 @@ namespace VELVADOR.RGK
 
                 if (TurboValue > 0.9f)
                     AudioChannelTurbo.clip = TurboPopHigh;
-                else if (TurboValue >= 0.5f && TurboValue < 0.9f)
+                else if (TurboValue >= 0.5f && TurboValue <= 0.9f)
                     AudioChannelTurbo.clip = TurboWaste;
                 else
                     turboActive = false;
@@ -590,7 +590,12 @@ namespace VELVADOR.RGK
         public void SetSoundState(bool state, float volume)
         {
             volumeState = state;
-            volumeFactor = volume;
+            volumeFactor = volumeState ? volume : 0f;
+
+            // The effect channels take the master volume as it changes, not only at setup.
+            if (AudioChannelTurbo != null) AudioChannelTurbo.volume = volumeFactor;
+            if (AudioChannelBackfire != null) AudioChannelBackfire.volume = volumeFactor;
+            if (AudioChannelNos != null) AudioChannelNos.volume = volumeFactor;
         }
     }
 }

@@ -222,7 +222,7 @@ namespace VELVADOR.RGK
 
         private void SetupGamemodeClassicCircuit()
         {
-            raceManager.RaceType = RaceTypeEnum.Sprint;
+            raceManager.RaceType = RaceTypeEnum.Circuit;
         }
 
         private void SetupGamemodeTimetrail()

@@ -152,6 +152,8 @@ namespace VELVADOR.UI
             this.CarName.text = this.carName;
             this.CarLogo.sprite = this.carLogo;
             
+            // Tweens still running for the car shown before would overwrite this car's bars.
+            LeanTween.cancel(gameObject);
             // Acceleration Slider
             HandleAccelerationInformation();
             // Top Speed Slider

@@ -18,8 +18,9 @@ namespace VELVADOR.UI
         private void Awake()
         {
             BarTarget = gameObject.GetComponent<RectTransform>();
-            // The starting position is captured once in Awake and serves as the target for Show.
-            DefaultPos = BarTarget.localPosition;
+            // The starting position is captured once in Awake and serves as the target for Show;
+            // LeanTween.move on a RectTransform moves its anchored position.
+            DefaultPos = BarTarget.anchoredPosition3D;
         }
 
         #region CallBacks

@@ -77,8 +77,8 @@ namespace VELVADOR.UI
             if (!this.IsEnabled)
                 return;
 
-            // While a count is running, further changes are dropped and not queued; FromValue
-            // moves to ToValue only in OnComplete.
+            // While a count is running, further changes are not queued; OnComplete then counts on
+            // to the balance as it stands. FromValue moves to ToValue only in OnComplete.
             if (!isAnimating)
             {
                 isAnimating = true;
@@ -92,13 +92,16 @@ namespace VELVADOR.UI
         protected override void UpdateLabel()
         {
             Debug.Log("Tween the value with the values off || FromValue: " + FromValue + " || ToValue: " + ToValue);
-            // With an unchanged value no tween starts, so OnComplete never runs and isAnimating
-            // stays true, blocking later events.
+            // With an unchanged value no tween starts, so nothing is animating.
             if (FromValue != ToValue)
             {
                 LeanTween.value(this.gameObject, new System.Action<float>(OnUpdateCallback), FromValue, ToValue, AnimateTime).setDelay(DelayTime).setEase(TweenTypeMoney).setOnComplete(OnComplete);
                 if(this.CoinGO != null)
                     LeanTween.scale(CoinGO, new Vector3(1.2f, 1.2f, 1.2f), AnimateTimeCoin).setDelay(DelayTime).setEase(TweenTypeCoin).setLoopPingPong();
+            }
+            else
+            {
+                isAnimating = false;
             }
         }
 
@@ -114,6 +117,13 @@ namespace VELVADOR.UI
                 // The coin pulse loops forever and stops only here.
                 CoinGO.transform.localScale = Vector3.one;
                 LeanTween.cancel(CoinGO);
+            }
+
+            // A change that came while counting counts on from here.
+            if (ToValue != VELVADOR.NFS.Global.GetMoney())
+            {
+                isAnimating = true;
+                DelayedCheck();
             }
         }
 

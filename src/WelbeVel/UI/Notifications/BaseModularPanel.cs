@@ -106,9 +106,8 @@ namespace WelbeVel.UI.Notifications
 				return;
 			}
 
-			// Loops over every button, so events needs at least as many entries as there are
-			// buttons.
-			for(int i = 0; i < Buttons.Length; i++)
+			// Buttons past the last entry of events keep what they had.
+			for(int i = 0; i < Buttons.Length && i < events.Length; i++)
 			{
 				Button button = Buttons [i];
 				UnityActionWrapper buttonAction = events [i];
@@ -118,8 +117,8 @@ namespace WelbeVel.UI.Notifications
 					buttonLabel = button.GetComponentInChildren<Text> ();
 				}
 
-				// Listeners are added and never removed, so each new notification adds another
-				// action to the same button.
+				// The actions of an earlier notification are removed; the scene's own listeners stay.
+				button.onClick.RemoveAllListeners ();
 				button.onClick.AddListener (buttonAction.Action);
 
 				if (buttonLabel != null) {
@@ -139,9 +138,8 @@ namespace WelbeVel.UI.Notifications
 				return;
 			}
 
-			// Needs at least as many images as textures; a texture past the last image cannot be
-			// placed.
-			for (int i = 0; i < textures.Length; i++) {
+			// A texture past the last image cannot be placed and is left out.
+			for (int i = 0; i < textures.Length && i < Images.Length; i++) {
 				Texture2D tex = textures [i];
 				Image image = Images [i];
 				// The sprite covers the whole texture and is pivoted to match the image's rect.

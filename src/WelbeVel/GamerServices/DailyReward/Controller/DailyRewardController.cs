@@ -198,8 +198,9 @@ namespace WelbeVel.GamerServices.DailyReward.Controller
 		}
 
 		/// <summary>
-		/// Returns true on day 0 with no further checks. With day &gt; 0 it compares calendar dates:
-		/// a last date and the next one (difference 1) gives true, while the same day gives false.
+		/// Returns true on day 0 unless the streak was reset today. With day &gt; 0 it compares
+		/// calendar dates: a last date and the next one (difference 1) gives true, while the same day
+		/// gives false; a last reward claimed without a trusted time counts once one is known.
 		/// </summary>
 		private bool CheckRewardResult()
 		{
@@ -212,9 +213,9 @@ namespace WelbeVel.GamerServices.DailyReward.Controller
 			if (model.CurrentDay == 0)
 			{
 				if (DEBUG)
-					Debug.Log("RewardDay = 0 so return true.");
+					Debug.Log("RewardDay = 0 so return true, unless the streak was reset today.");
 
-				return true;
+				return model.LastRewardedTime == DateTime.MinValue || model.LastRewardedTime.Date < model.SecureTime.Date;
 			}
 			
 			if (model.CurrentDay > 0)
@@ -222,13 +223,14 @@ namespace WelbeVel.GamerServices.DailyReward.Controller
 				if (DEBUG)
 					Debug.Log("RewardDay is above 0, so look futher.");
 				
-				// A streak with no stored time never qualifies here.
+				// A streak with no stored time (claimed while no time server answered) qualifies once
+				// a trusted time is known.
 				if (model.LastRewardedTime == DateTime.MinValue)
 				{
 					if (DEBUG)
-						Debug.Log("LastRewardedTime is DateTime.MinValue, so nothing changed. Return false for now!");
+						Debug.Log("LastRewardedTime is DateTime.MinValue, so nothing changed. Return true once SecureTime is known!");
 
-					return false;
+					return model.SecureTime != DateTime.MinValue;
 				}
 				
 				if (model.LastRewardedTime != DateTime.MinValue)

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -18,6 +19,10 @@ namespace WelbeVel.GamerServices.DailyReward.Service
 
 		private static string REWARDED_DAY_PREFIX = "REWARDED_DAY_PREFIX";
 		private static string LAST_REWARDED_TIME_PREFIX = "LAST_REWARDED_TIME_PREFIX";
+		/// <summary>
+		/// Milliseconds a time server gets to connect, and then to answer.
+		/// </summary>
+		private const int TIMEOUT = 1000;
 
 		private static string[] servers = new String[] {"time.nist.gov",
 			"time-b.nist.gov", "time-a.nist.gov",
@@ -43,11 +48,11 @@ namespace WelbeVel.GamerServices.DailyReward.Service
 
 		/// <summary>
 		/// The time is stored as DateTime.ToString() text and read back with DateTime.Parse, both
-		/// in the current culture's format.
+		/// in the invariant culture's format, so a change of the device's locale reads it the same.
 		/// </summary>
 		public DateTime LoadLastRewardedDay()
 		{
-			return DateTime.Parse(loadSave.GetString(LAST_REWARDED_TIME_PREFIX, DateTime.MinValue.ToString()));
+			return DateTime.Parse(loadSave.GetString(LAST_REWARDED_TIME_PREFIX, DateTime.MinValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
 		}
 
 		public void SaveCurrentDay(int day)
@@ -57,7 +62,7 @@ namespace WelbeVel.GamerServices.DailyReward.Service
 
 		public void SaveLastRewardedDay(DateTime time)
 		{
-			loadSave.SetString(LAST_REWARDED_TIME_PREFIX, time.ToString());
+			loadSave.SetString(LAST_REWARDED_TIME_PREFIX, time.ToString(CultureInfo.InvariantCulture));
 		}
 
 		public DateTime GetUnSecureTime()
@@ -66,8 +71,9 @@ namespace WelbeVel.GamerServices.DailyReward.Service
 		}
 
 		/// <summary>
-		/// Servers are tried in order and the first well-formed reply wins. Any exception moves on
-		/// to the next server. If none answers, DateTime.MinValue is returned.
+		/// Servers are tried in order and the first well-formed reply wins. Any exception, or no
+		/// connection or reply within TIMEOUT, moves on to the next server. If none answers,
+		/// DateTime.MinValue is returned.
 		/// </summary>
 		public DateTime GetSecureTime()
 		{
@@ -77,9 +83,12 @@ namespace WelbeVel.GamerServices.DailyReward.Service
 			string host = Environment.GetEnvironmentVariable("DAYTIME_SERVER");
 			for (int iii = 0; iii < 7; iii++)
 			{
+				var time = new TcpClient();
 				try
 				{
-					var time = new TcpClient(string.IsNullOrEmpty(host) ? servers[iii] : host, 13);
+					if (!time.ConnectAsync(string.IsNullOrEmpty(host) ? servers[iii] : host, 13).Wait(TIMEOUT))
+						continue;
+					time.ReceiveTimeout = TIMEOUT;
 					var reader = new System.IO.StreamReader(time.GetStream());
 					buffer = reader.ReadToEnd();
 					reader.Close();
@@ -105,6 +114,7 @@ namespace WelbeVel.GamerServices.DailyReward.Service
 						continue;
 				}
 				catch { continue; }
+				finally { time.Close(); }
 			}
 
 			return newTime;

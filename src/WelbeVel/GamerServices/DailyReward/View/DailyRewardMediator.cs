@@ -124,9 +124,9 @@ namespace WelbeVel.GamerServices.DailyReward.View
 		{
 			Debug.Log("Reward Claimed!");
 
-			// Indexes with the last granted day, or 0 if none was granted. Rewards needs an entry
-			// for every index that can be granted.
-			RewardModel reward = Rewards[day];
+			// Indexes with the last granted day, or 0 if none was granted; a streak past the last
+			// entry keeps getting the last one.
+			RewardModel reward = Rewards[Mathf.Min(day, Rewards.Length - 1)];
 
 			if (reward != null)
 			{

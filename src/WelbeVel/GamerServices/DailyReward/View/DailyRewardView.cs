@@ -55,7 +55,7 @@ namespace WelbeVel.GamerServices.DailyReward.View
 				ClaimButton.onClick.AddListener(ClaimReward);
 			}
 
-			ChangeButtonState(ShowButton.gameObject, false);
+			ChangeButtonState(ShowButton, false);
 		}
 
 		public virtual void UpdateView()
@@ -75,12 +75,12 @@ namespace WelbeVel.GamerServices.DailyReward.View
 
 		public void ShowAvailable()
 		{
-			ChangeButtonState(ShowButton.gameObject, true);
+			ChangeButtonState(ShowButton, true);
 		}
 
 		public virtual void Show()
 		{
-			ChangeButtonState(ShowButton.gameObject, false);
+			ChangeButtonState(ShowButton, false);
 
 			SetCanvasGroupState(true);
 
@@ -90,7 +90,7 @@ namespace WelbeVel.GamerServices.DailyReward.View
 
 		public virtual void Hide()
 		{
-			ChangeButtonState(ShowButton.gameObject, false);
+			ChangeButtonState(ShowButton, false);
 
 			SetCanvasGroupState(false);
 		}
@@ -108,7 +108,7 @@ namespace WelbeVel.GamerServices.DailyReward.View
 			Hide();
 		}
 
-		private void ChangeButtonState(GameObject btn, bool state)
+		private void ChangeButtonState(Button btn, bool state)
 		{
 			if (btn != null)
 			{
@@ -203,11 +203,10 @@ namespace WelbeVel.GamerServices.DailyReward.View
 				RewardTitleLabels[i].text = "Today";
 			}
 
-			Color col = BorderImages[i].color;
-			col.a = 1.0f;
-
 			if (BorderImages[i] != null)
 			{
+				Color col = BorderImages[i].color;
+				col.a = 1.0f;
 				BorderImages[i].color = col;
 			}
 		}
@@ -222,16 +221,14 @@ namespace WelbeVel.GamerServices.DailyReward.View
 				if (RewardTitleLabels[iii] != null)
 				{
 					RewardTitleLabels[iii].text = RewardTitles[iii];
+					RewardTitleLabels[iii].color = DisabledColor;
 				}
-
-				RewardTitleLabels[iii].color = DisabledColor;
 
 				if (RewardAmountLabels[iii] != null)
 				{
 					RewardAmountLabels[iii].text = RewardAmounts[iii];
+					RewardAmountLabels[iii].color = DisabledColor;
 				}
-				
-				RewardAmountLabels[iii].color = DisabledColor;
 
 				if (RewardIconImages[iii] != null)
 				{
