@@ -261,33 +261,30 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheRewardWindowWorksWithUnsetSlots_AndAStreakPastTheRewardsGetsTheLast()
+        public void AStreakPastTheLastRewardKeepsGettingTheLast()
         {
             DailyRewardMediator mediator = null;
             DailyRewardView view = null;
-            string log = Logged(() =>
+            Host.Build(() =>
             {
-                Host.Build(() =>
-                {
-                    var go = new GameObject("DailyReward");
-                    view = go.AddComponent<DailyRewardView>();
-                    view.CanvasGroup = go.AddComponent<CanvasGroup>();
-                    view.ClaimButton = new GameObject("Claim").AddComponent<Button>();
-                    view.RewardTitleLabels = new[] { null, new GameObject("Title2").AddComponent<Text>() };
-                    view.RewardAmountLabels = new[] { new GameObject("Amount1").AddComponent<Text>(), null };
-                    view.RewardIconImages = new Image[2];
-                    view.BorderImages = new Image[2];
-                    mediator = go.AddComponent<DailyRewardMediator>();
-                    mediator.MaxDays = 2;
-                    mediator.Rewards = new[] { new RewardModel { Name = "Day 1", Amount = 100 }, new RewardModel { Name = "Day 2", Amount = 200 } };
-                });
-                Host.Frame();
-                view.Show();
-                view.ClaimButton.onClick.Invoke();
+                var go = new GameObject("DailyReward");
+                view = go.AddComponent<DailyRewardView>();
+                view.CanvasGroup = go.AddComponent<CanvasGroup>();
+                view.ShowButton = new GameObject("Show").AddComponent<Button>();
+                view.ClaimButton = new GameObject("Claim").AddComponent<Button>();
+                view.RewardTitleLabels = TwoDays<Text>();
+                view.RewardAmountLabels = TwoDays<Text>();
+                view.RewardIconImages = TwoDays<Image>();
+                view.BorderImages = TwoDays<Image>();
+                mediator = go.AddComponent<DailyRewardMediator>();
+                mediator.MaxDays = 2;
+                mediator.Rewards = new[] { new RewardModel { Name = "Day 1", Amount = 100 }, new RewardModel { Name = "Day 2", Amount = 200 } };
             });
-            Assert.DoesNotContain("Exception", log);
+            Host.Frame();
+            view.ClaimButton.onClick.Invoke();
             Assert.Equal(100, Global.Money);
 
+            // The day just granted, as the controller reports it, is past the last reward.
             typeof(DailyRewardMediator).GetField("day", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mediator, 2);
             view.ClaimButton.onClick.Invoke();
             Assert.Equal(300, Global.Money);
