@@ -34,7 +34,7 @@ public class CameraRotate : MonoBehaviour
     /// </summary>
     public static bool IsEnabled = false;
 
-    private Color lensFlameColor;
+    private Color lensFlareColor;
     private Color disabledColor;
 
     void OnEnable()
@@ -60,7 +60,7 @@ public class CameraRotate : MonoBehaviour
 		CloseBtn.Callback -= CloseCallback;
 
 		// The flare's normal tint goes back on the shared material, so OnEnable reads it again.
-		SetLensFlareColor(lensFlameColor);
+		SetLensFlareColor(lensFlareColor);
 
 		EventSystem.Instance.RemoveListener<CustomActionEvent>(OnBackbuttonPressed);
     }
@@ -106,7 +106,7 @@ public class CameraRotate : MonoBehaviour
 		SetGameObjectState(CloseBtn.gameObject, false);
 
 		OrbitClass.SetState(false);
-        SetLensFlareColor(lensFlameColor);
+        SetLensFlareColor(lensFlareColor);
 
 		CancelInvoke();
 		HideText();
@@ -118,8 +118,8 @@ public class CameraRotate : MonoBehaviour
 
     void SetupColorsLensFlare()
     {
-        lensFlameColor = LensFlareMat.GetColor("_TintColor");
-        disabledColor = lensFlameColor;
+        lensFlareColor = LensFlareMat.GetColor("_TintColor");
+        disabledColor = lensFlareColor;
         // Same tint with alpha 0, so the flare disappears while orbiting.
         disabledColor.a = 0f;
     }

@@ -9,17 +9,17 @@ public class PoliceLights : MonoBehaviour {
     public GameObject BlueLight;
     public float RotationSpeed;
 
-    private Vector3 redTemp = Vector3.zero;
-    private Vector3 blueTemp = Vector3.zero;
+    private Vector3 redEulerAngles = Vector3.zero;
+    private Vector3 blueEulerAngles = Vector3.zero;
 
     // Update is called once per frame
     void Update () {
         // The angles are overwritten each frame, so any other rotation on the light objects is
         // lost.
-        redTemp.y += RotationSpeed * Time.deltaTime;
-        blueTemp.y -= RotationSpeed * Time.deltaTime;
+        redEulerAngles.y += RotationSpeed * Time.deltaTime;
+        blueEulerAngles.y -= RotationSpeed * Time.deltaTime;
 
-        RedLight.transform.eulerAngles = redTemp;
-        BlueLight.transform.eulerAngles = blueTemp;
+        RedLight.transform.eulerAngles = redEulerAngles;
+        BlueLight.transform.eulerAngles = blueEulerAngles;
     }
 }

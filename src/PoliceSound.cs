@@ -31,7 +31,7 @@ public class PoliceSound : MonoBehaviour
     private float MinVolume = 0.2f;
 
     // Update from in seconds.
-    private float updateFrenquense = 0.5f;
+    private float updateInterval = 0.5f;
 
     // Max audio distance to lose volume.
     private float maxDistance = 10f;
@@ -79,7 +79,7 @@ public class PoliceSound : MonoBehaviour
 
         // Nearest car and volume are only worked out about twice per second to keep the per-frame
         // cost low.
-        if (internalCounter > updateFrenquense)
+        if (internalCounter > updateInterval)
         {
             nearest = GetNearestPolice(polices.ToArray());
             AdjustSound();
@@ -179,8 +179,8 @@ public class PoliceSound : MonoBehaviour
     /// Gets the nearest police.
     /// </summary>
     /// <returns>The nearest police.</returns>
-    /// <param name="policies">Policies.</param>
-    private Transform GetNearestPolice(Transform[] policies)
+    /// <param name="policeCars">Police cars.</param>
+    private Transform GetNearestPolice(Transform[] policeCars)
     {
         Transform result = null;
         float min = Mathf.Infinity;
@@ -188,13 +188,13 @@ public class PoliceSound : MonoBehaviour
         Vector3 playerVector = player.position;
 
         // Registered police cars that were later destroyed stay in the list.
-        foreach(Transform obj in policies)
+        foreach(Transform police in policeCars)
         {
-            float distance = Vector3.Distance( obj.position, playerVector );
+            float distance = Vector3.Distance( police.position, playerVector );
 
             if ( distance < min ) 
             { 
-                result = obj;
+                result = police;
                 min = distance;
             }
         }

@@ -10,10 +10,10 @@ public class QueueableTest : MonoBehaviour
     // Use this for initialization
     public void Start()
     {
-        StartCoroutine(DoStuff());
+        StartCoroutine(RunQueue());
     }
 
-    IEnumerator DoStuff()
+    IEnumerator RunQueue()
     {
         foreach (QueueItem item in s_list)
         {

@@ -19,9 +19,9 @@ public class UpdateUpgradeprice : BaseEventHandler
 
         // The upgrade amount comes from the second parameter and must be a boxed int; it is shown
         // as "+N".
-        int text = (int)evt.Parameters[1].Value;
+        int amount = (int)evt.Parameters[1].Value;
 
-        UpdateLabel(text.ToString());
+        UpdateLabel(amount.ToString());
     }
 
     private void UpdateLabel(string text)

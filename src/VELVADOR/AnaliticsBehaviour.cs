@@ -24,14 +24,14 @@ namespace VELVADOR
 
         void Start()
         {
-            SendEventToAnalitics("In Scene: ", Application.loadedLevelName);
+            SendEventToAnalytics("In Scene: ", Application.loadedLevelName);
         }
 
-        void SendEventToAnalitics(string catorgory, string action)
+        void SendEventToAnalytics(string category, string action)
         {
             if (!IsEnabled || Analytics.gua == null) return;
             // No label is sent, and -1 is passed as the value.
-            Analytics.gua.sendEventHit(catorgory, action, null, -1);
+            Analytics.gua.sendEventHit(category, action, null, -1);
         }
 
         string GetCurrentLevelName()
@@ -47,32 +47,32 @@ namespace VELVADOR
 
         public void RaceStart()
         {
-            SendEventToAnalitics("Level: " + GetCurrentLevelName(), "Start");
+            SendEventToAnalytics("Level: " + GetCurrentLevelName(), "Start");
         }
 
         public void RaceLost()
         {
-            SendEventToAnalitics("Level: " + GetCurrentLevelName(), "Lost");
+            SendEventToAnalytics("Level: " + GetCurrentLevelName(), "Lost");
         }
 
         public void RaceWon()
         {
-            SendEventToAnalitics("Level: " + GetCurrentLevelName(), "Won");
+            SendEventToAnalytics("Level: " + GetCurrentLevelName(), "Won");
         }
 
         public void PlayerBusted()
         {
-            SendEventToAnalitics("Level: " + GetCurrentLevelName(), "Busted");
+            SendEventToAnalytics("Level: " + GetCurrentLevelName(), "Busted");
         }
 
         public void PlayerPressedButton(string where, string buttonType)
         {
-            SendEventToAnalitics("Button: " + where, buttonType);
+            SendEventToAnalytics("Button: " + where, buttonType);
         }
 
         public void PlayerSuccesFullyBuyed(string what)
         {
-            SendEventToAnalitics("Buyed: ", what);
+            SendEventToAnalytics("Buyed: ", what);
         }
     }
 }

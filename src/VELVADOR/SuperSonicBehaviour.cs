@@ -95,7 +95,7 @@ namespace VELVADOR
 		{
 		}
 
-		private void onRVAdCreditedEvent(int obj)
+		private void onRVAdCreditedEvent(int rewards)
 		{
 			Debug.Log("SuperSonicBehaviour - @onRVAdCreditedEvent");
 			// Pays whatever amount is current when the credit arrives, not the amount at the time
@@ -103,7 +103,7 @@ namespace VELVADOR
 			VELVADOR.NFS.Global.AddMoney(creditsToGiveForFreeVideo);
 		}
 		
-		private void onOWAdCreditedEvent(Dictionary<string, object> obj)
+		private void onOWAdCreditedEvent(Dictionary<string, object> credit)
 		{
 			Debug.Log("SuperSonicBehaviour - @onOWAdCreditedEvent");
 			VELVADOR.NFS.Global.AddMoney(creditsToGiveForOfferWall);

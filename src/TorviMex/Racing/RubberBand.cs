@@ -36,7 +36,7 @@ namespace TorviMex.Racing
 		public bool DEBUGBOOSTING;
 
 		bool adjusting;
-		RubberBandState rubberBandFactor;
+		RubberBandState rubberBandState;
 		public float BehindTargetCloseFactor;
 		/// <summary>
 		/// The rigidbody's own drag, taken in Awake; DisableLimit puts it back.
@@ -118,34 +118,34 @@ namespace TorviMex.Racing
 			// Squared distances are compared with squared radii to avoid a square root. With
 			// MaxRange 10: under 100 is in range, 100 to 400 is InFrontTargetClose, 400 to 1600 is
 			// InFrontTargetFar.
-			float sqrtMagnitude = heading.sqrMagnitude;
+			float sqrMagnitude = heading.sqrMagnitude;
 			
 			
 
 			#region sqrt
 
-			if(sqrtMagnitude < SquareMaxRange(MaxRange))
+			if(sqrMagnitude < SquareMaxRange(MaxRange))
 			{
 				inRange = true;
-				rubberBandFactor = RubberBandState.BehindTargetFar;
+				rubberBandState = RubberBandState.BehindTargetFar;
 			}
-			else if(sqrtMagnitude < SquareMaxRangeHalf(MaxRange))
+			else if(sqrMagnitude < SquareMaxRangeHalf(MaxRange))
 			{
 				inRange = true;
-				rubberBandFactor = RubberBandState.BehindTargetClose;
+				rubberBandState = RubberBandState.BehindTargetClose;
 			}
-			else if(sqrtMagnitude > SquareMaxRange(MaxRange) && sqrtMagnitude < SquareMaxRangeTwoTimes(MaxRange))
+			else if(sqrMagnitude > SquareMaxRange(MaxRange) && sqrMagnitude < SquareMaxRangeTwoTimes(MaxRange))
 			{
 				inRange = false;
-				rubberBandFactor = RubberBandState.InFrontTargetClose;
+				rubberBandState = RubberBandState.InFrontTargetClose;
 			}
-			else if(sqrtMagnitude > SquareMaxRangeTwoTimes(MaxRange) && sqrtMagnitude < SquareMaxRangeFourTimes(MaxRange))
+			else if(sqrMagnitude > SquareMaxRangeTwoTimes(MaxRange) && sqrMagnitude < SquareMaxRangeFourTimes(MaxRange))
 			{
 
 				inRange = false;
-				rubberBandFactor = RubberBandState.InFrontTargetFar;
+				rubberBandState = RubberBandState.InFrontTargetFar;
 			}
-			else if(sqrtMagnitude > SquareMaxRangeFourTimes(MaxRange))
+			else if(sqrMagnitude > SquareMaxRangeFourTimes(MaxRange))
 			{
 			}
 			#endregion
@@ -196,7 +196,7 @@ namespace TorviMex.Racing
 		
 		private void EnableLimit()
 		{
-			switch(rubberBandFactor)
+			switch(rubberBandState)
 			{
 			case RubberBandState.BehindTargetClose:
 

@@ -91,13 +91,13 @@ namespace VELVADOR.NFS
         public void SetCarConfig(TorviMex.Racing.CarConfig config)
 		{
             carConfig = config;
-            float mutiplier = 10000;
+            float baseNitroPower = 10000;
             // Refreshes the upgraded stats before they are read below.
             carConfig.UpdateStats();
             carController.engineTorque = carConfig.CarStatsWithUpgrades.EngineToqrue;
             carController.maxspeed = carConfig.CarStatsWithUpgrades.MaxSpeed;
             // Nitro power is a fixed base plus the upgraded stat, e.g. 10000 + 250 = 10250.
-            nitroController.Power = mutiplier + carConfig.CarStatsWithUpgrades.Nitro;
+            nitroController.Power = baseNitroPower + carConfig.CarStatsWithUpgrades.Nitro;
 
             // Called after torque and max speed are set.
             carController.Init();

@@ -21,9 +21,9 @@ namespace VELVADOR.NFS
 		private TorviMex.Racing.CarConfig carConfig;
 		private TorviMex.Racing.OpponentGenerator.OpponentInformation info;
 
-		private float engineTorqueFactor = 200;
+		private float engineTorqueBonus = 200;
 
-		private float maxSpeedFactor = 150;
+		private float maxSpeedBonus = 150;
 
 		private void Awake()
 		{
@@ -48,8 +48,8 @@ namespace VELVADOR.NFS
 			car.EngineTorqueCurve = EngineTorqueCurve;
 			// Scales the player's upgraded stats by difficulty and adds a flat bonus. For example,
 			// torque 300 at factor 1.2 gives 560.
-			car.EngineTorque = (float) carConfig.CarStatsWithUpgrades.EngineToqrue * info.DifficultyFactor + engineTorqueFactor;
-			car.maxSpeed = (float) carConfig.CarStatsWithUpgrades.MaxSpeed * info.DifficultyFactor + maxSpeedFactor;
+			car.EngineTorque = (float) carConfig.CarStatsWithUpgrades.EngineToqrue * info.DifficultyFactor + engineTorqueBonus;
+			car.maxSpeed = (float) carConfig.CarStatsWithUpgrades.MaxSpeed * info.DifficultyFactor + maxSpeedBonus;
 			mesh.material.SetTexture("_DetailAlbedoMap", info.ColorTex);
 		}
 

@@ -407,11 +407,11 @@ namespace VELVADOR.NFS
 
         public string FormatTime(float TimeValue, bool ShowFraction, float FractionDecimals)
         {
-            string TimeText = "00:00:00";
+            string formattedTime = "00:00:00";
 
             if (!ShowFraction)
             {
-                TimeText = "00:00";
+                formattedTime = "00:00";
             }
 
             // Zero or negative times keep the all-zero default.
@@ -423,31 +423,31 @@ namespace VELVADOR.NFS
                 float minutes = timeSpan.Minutes; //floor the value without using MATH Library
                 float seconds = timeSpan.Seconds; //floor the value without using MATH Library
                 // Hundredths rather than milliseconds: 12.34 s gives about 34.
-                float milliseconds = (TimeValue * 100) % 100; //Modulus method.
+                float hundredths = (TimeValue * 100) % 100; //Modulus method.
                 // Keeps the two-digit format from rounding up to 100.
-                if (milliseconds >= 99)
+                if (hundredths >= 99)
                 {
-                    milliseconds = 0;
+                    hundredths = 0;
                 }
 
                 if (ShowFraction)
                 {
                     if (FractionDecimals == 2)
                     {
-                        TimeText = string.Format("{0:00}:{1:00}.{2:00}", minutes, seconds, milliseconds);
+                        formattedTime = string.Format("{0:00}:{1:00}.{2:00}", minutes, seconds, hundredths);
                     }
                     else
                     {
-                        TimeText = string.Format("{0:00}:{1:00}.{2:0}", minutes, seconds, milliseconds);
+                        formattedTime = string.Format("{0:00}:{1:00}.{2:0}", minutes, seconds, hundredths);
                     }
                 }
                 else
                 {
                     // Prints minutes and seconds joined by a dot, e.g. "02.05".
-                    TimeText = string.Format("{0:00}.{1:00}", minutes, seconds);
+                    formattedTime = string.Format("{0:00}.{1:00}", minutes, seconds);
                 }
             }
-            return TimeText;
+            return formattedTime;
         }
 
         public enum ResultType

@@ -442,7 +442,7 @@ namespace VELVADOR.NFS {
 			}
 
 			// Same scheme as the exhausts: position comes from the Spoiler_1 to Spoiler_5 names.
-			GameObject[] newExhausts = new GameObject[5];
+			GameObject[] newSpoilers = new GameObject[5];
 			Transform[] allChildren = Parent_Spoilers.GetComponentsInChildren<Transform>(true);
 			
 			foreach(Transform child in allChildren)
@@ -450,23 +450,23 @@ namespace VELVADOR.NFS {
 				switch(child.name)
 				{
 				case "Spoiler_1":
-					newExhausts[0] = child.gameObject;
+					newSpoilers[0] = child.gameObject;
 					break;
 				case "Spoiler_2":
-					newExhausts[1] = child.gameObject;
+					newSpoilers[1] = child.gameObject;
 					break;
 				case "Spoiler_3":
-					newExhausts[2] = child.gameObject;
+					newSpoilers[2] = child.gameObject;
 					break;
 				case "Spoiler_4":
-					newExhausts[3] = child.gameObject;
+					newSpoilers[3] = child.gameObject;
 					break;
 				case "Spoiler_5":
-					newExhausts[4] = child.gameObject;
+					newSpoilers[4] = child.gameObject;
 					break;
 				}
 			}
-			Spoilers = newExhausts;
+			Spoilers = newSpoilers;
 		}
 
 		public void SETTIRESOBJECTS() {

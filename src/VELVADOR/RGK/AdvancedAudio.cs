@@ -32,7 +32,7 @@ namespace VELVADOR.RGK
         /// called.
         /// </summary>
         private float volumeFactor;
-        private float EngineThrootle;
+        private float EngineThrottle;
         private float EngineRPM;
 
         [SmartAssembly.Attributes.DoNotObfuscate]
@@ -220,29 +220,29 @@ namespace VELVADOR.RGK
 
         public void SetupAudioSources()
         {
-            GameObject AudioSource1 = new GameObject("audio_channel1");
-            AudioSource1.transform.parent = transform;
-            AudioSource1.transform.localPosition = Vector3.zero;
-            AudioSource1.transform.localRotation = Quaternion.identity;
-            AudioSource1.AddComponent(typeof(AudioSource));
-            AudioSource1.GetComponent<AudioSource>().loop = true;
+            GameObject AudioChannel1Object = new GameObject("audio_channel1");
+            AudioChannel1Object.transform.parent = transform;
+            AudioChannel1Object.transform.localPosition = Vector3.zero;
+            AudioChannel1Object.transform.localRotation = Quaternion.identity;
+            AudioChannel1Object.AddComponent(typeof(AudioSource));
+            AudioChannel1Object.GetComponent<AudioSource>().loop = true;
             // Each engine channel gets half the master volume so two overlapping levels add up to
             // about full volume.
-            AudioSource1.GetComponent<AudioSource>().volume = volumeFactor / 2;
-            AudioChannel1 = AudioSource1.GetComponent(typeof(AudioSource)) as AudioSource;
+            AudioChannel1Object.GetComponent<AudioSource>().volume = volumeFactor / 2;
+            AudioChannel1 = AudioChannel1Object.GetComponent(typeof(AudioSource)) as AudioSource;
             AudioChannel1.playOnAwake = false;
             AudioChannel1.rolloffMode = RolloffMode;
             AudioChannel1.minDistance = MinDistance;
             AudioChannel1.maxDistance = MaxDistance;
 
-            GameObject AudioSource2 = new GameObject("audio_channel2");
-            AudioSource2.transform.parent = transform;
-            AudioSource2.transform.localPosition = Vector3.zero;
-            AudioSource2.transform.localRotation = Quaternion.identity;
-            AudioSource2.AddComponent(typeof(AudioSource));
-            AudioSource2.GetComponent<AudioSource>().loop = true;
-            AudioSource2.GetComponent<AudioSource>().volume = volumeFactor / 2;
-            AudioChannel2 = AudioSource2.GetComponent(typeof(AudioSource)) as AudioSource;
+            GameObject AudioChannel2Object = new GameObject("audio_channel2");
+            AudioChannel2Object.transform.parent = transform;
+            AudioChannel2Object.transform.localPosition = Vector3.zero;
+            AudioChannel2Object.transform.localRotation = Quaternion.identity;
+            AudioChannel2Object.AddComponent(typeof(AudioSource));
+            AudioChannel2Object.GetComponent<AudioSource>().loop = true;
+            AudioChannel2Object.GetComponent<AudioSource>().volume = volumeFactor / 2;
+            AudioChannel2 = AudioChannel2Object.GetComponent(typeof(AudioSource)) as AudioSource;
             AudioChannel2.playOnAwake = false;
             AudioChannel2.rolloffMode = RolloffMode;
             AudioChannel2.minDistance = MinDistance;
@@ -375,7 +375,7 @@ namespace VELVADOR.RGK
         /// </summary>
         void LateUpdate()
         {
-            EngineThrootle = carEngine.motorInput;
+            EngineThrottle = carEngine.motorInput;
             EngineRPM = carEngine.EngineRPM;
 
             for (int i = 0; i < RPMLevels.Count; i++)
@@ -434,13 +434,13 @@ namespace VELVADOR.RGK
 
                     // Swapping the clip on a playing source stops it, so the Play below restarts
                     // it the same frame.
-                    if (EngineThrootle > 0)
+                    if (EngineThrottle > 0)
                         level.Source.clip = level.OnClip;
                     else
                         level.Source.clip = level.OffClip;
                     rpmLevelStage.Volume = volumeFactor / 2;
 
-                    if (EngineThrootle > 0)
+                    if (EngineThrottle > 0)
                         rpmLevelStage.Volume *= RevUpVolume.Evaluate(EngineRPM / carEngine.maxEngineRPM) * 1f;
                     else
                         rpmLevelStage.Volume *= RevDownVolume.Evaluate(EngineRPM / carEngine.maxEngineRPM) * 0.9f;

@@ -269,10 +269,10 @@ namespace VELVADOR.RGK
                 return null;
             }
 
-            OpponentGenerator.OpponentInformation temp = opponentInformations[indexOfNames];
+            OpponentGenerator.OpponentInformation opponent = opponentInformations[indexOfNames];
             indexOfNames++;
-            UnityEngine.Debug.Log("Temp: " + temp + " || indexOfNames: " + indexOfNames);
-            return temp;
+            UnityEngine.Debug.Log("Temp: " + opponent + " || indexOfNames: " + indexOfNames);
+            return opponent;
         }
 
         /// <summary>
@@ -281,18 +281,18 @@ namespace VELVADOR.RGK
         /// <returns>The waypoints as array.</returns>
         public Transform[] GetWaypointsAsArray()
         {
-            Transform[] arr = currentDirection.WayPoints.GetComponentsInChildren<Transform>();
+            Transform[] transforms = currentDirection.WayPoints.GetComponentsInChildren<Transform>();
             // GetComponentsInChildren includes the parent itself, so one slot fewer is needed; 5
             // results give 4 waypoints.
-            Transform[] wp = new Transform[arr.Length - 1];
+            Transform[] wp = new Transform[transforms.Length - 1];
             int count = 0;
 
-            for (int i = 0; i < arr.Length; i++)
+            for (int i = 0; i < transforms.Length; i++)
             {
                 // Skips the parent so only child waypoints are returned, in hierarchy order.
-                if (arr[i] != currentDirection.WayPoints.transform)
+                if (transforms[i] != currentDirection.WayPoints.transform)
                 {
-                    wp[count] = arr[i];
+                    wp[count] = transforms[i];
                     count++;
                 }
             }
@@ -306,14 +306,14 @@ namespace VELVADOR.RGK
         /// <returns>The waypoints as list.</returns>
         public List<Transform> GetWaypointsAsList()
         {
-            Transform[] arr = currentDirection.WayPoints.GetComponentsInChildren<Transform>();
+            Transform[] transforms = currentDirection.WayPoints.GetComponentsInChildren<Transform>();
             List<Transform> wp = new List<Transform>();
 
-            for (int i = 0; i < arr.Length; i++)
+            for (int i = 0; i < transforms.Length; i++)
             {
-                if (arr[i] != currentDirection.WayPoints.transform)
+                if (transforms[i] != currentDirection.WayPoints.transform)
                 {
-                    wp.Add(arr[i]);
+                    wp.Add(transforms[i]);
                 }
             }
 

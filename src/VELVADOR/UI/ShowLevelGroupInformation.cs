@@ -16,7 +16,7 @@ namespace VELVADOR.UI
         private RaceLevelGroupConfig config;
 
         private bool unlocked;
-        private NotificationEvent e;
+        private NotificationEvent notificationEvent;
         private string lvlGrpName;
 
         /// <summary>
@@ -131,11 +131,11 @@ namespace VELVADOR.UI
                 {
                     ShowedNotificationCompletedWithFullStars = true;
                     NFS.Global.AddMoney(RewardFullyCompleted);
-                    this.e = new NotificationEvent();
-                    this.e.ID = NotificationCompletedFWS_ID;
-                    this.e.OverrideValues = false;
+                    this.notificationEvent = new NotificationEvent();
+                    this.notificationEvent.ID = NotificationCompletedFWS_ID;
+                    this.notificationEvent.OverrideValues = false;
                     
-                    EventSystem.Instance.Raise(this.e);
+                    EventSystem.Instance.Raise(this.notificationEvent);
                 }
             }
             else
@@ -144,11 +144,11 @@ namespace VELVADOR.UI
                 {
                     ShowedNotificationCompletedNotFullStars = true;
                     NFS.Global.AddMoney(RewardNotFullyCompleted);
-                    this.e = new NotificationEvent();
-                    this.e.ID = NotificationCompletedNWS_ID;
-                    this.e.OverrideValues = false;
+                    this.notificationEvent = new NotificationEvent();
+                    this.notificationEvent.ID = NotificationCompletedNWS_ID;
+                    this.notificationEvent.OverrideValues = false;
 
-                    EventSystem.Instance.Raise(this.e);
+                    EventSystem.Instance.Raise(this.notificationEvent);
                 }
             }
         }

@@ -136,15 +136,15 @@ namespace WelbeVel.UI
 		/// </summary>
 		protected bool CheckIsEnabled(UIAction uiAction, int evtID)
 		{
-			bool isTrue = false;
+			bool matches = false;
 
 			if (action == uiAction) {
 				if (CheckID (id, evtID)) {
-					isTrue = true;
+					matches = true;
 				}
 			}
 
-			return isTrue;
+			return matches;
 		}
 	}
 }

@@ -83,13 +83,13 @@ namespace WelbeVel.GamerServices.DailyReward.Service
 			string host = Environment.GetEnvironmentVariable("DAYTIME_SERVER");
 			for (int iii = 0; iii < 7; iii++)
 			{
-				var time = new TcpClient();
+				var client = new TcpClient();
 				try
 				{
-					if (!time.ConnectAsync(string.IsNullOrEmpty(host) ? servers[iii] : host, 13).Wait(TIMEOUT))
+					if (!client.ConnectAsync(string.IsNullOrEmpty(host) ? servers[iii] : host, 13).Wait(TIMEOUT))
 						continue;
-					time.ReceiveTimeout = TIMEOUT;
-					var reader = new System.IO.StreamReader(time.GetStream());
+					client.ReceiveTimeout = TIMEOUT;
+					var reader = new System.IO.StreamReader(client.GetStream());
 					buffer = reader.ReadToEnd();
 					reader.Close();
 					// The length check keeps Substring(38, 9) in range.
@@ -114,7 +114,7 @@ namespace WelbeVel.GamerServices.DailyReward.Service
 						continue;
 				}
 				catch { continue; }
-				finally { time.Close(); }
+				finally { client.Close(); }
 			}
 
 			return newTime;
