@@ -159,8 +159,6 @@ public class PoliceSound : MonoBehaviour
     /// <returns>The distance with nearest.</returns>
     private float GetDistanceWithNearest()
     {
-        float result = 0f;
-
         if (nearest == null || player == null)
         {
             // With no police car or player, maxDistance stands in, which gives 0.2, the lowest
@@ -168,11 +166,7 @@ public class PoliceSound : MonoBehaviour
             return maxDistance;
         }
 
-        Vector3 playerVector = player.position;
-
-        result = Vector3.Distance(nearest.position, playerVector);
-
-        return result;
+        return Vector3.Distance(nearest.position, player.position);
     }
 
     /// <summary>

@@ -533,7 +533,7 @@ public class RaceUI_SplitScreen : MonoBehaviour, IRGKUI
 						// Lap times use one decimal place. Each one is followed by " - ",
 						// including the last.
 						foreach(float LapTime in RacerList[i].RacerLapTimes){
-								strLapTimes = strLapTimes+FormatTime(LapTime,true,1).ToString()+" - ";
+								strLapTimes = strLapTimes+FormatTime(LapTime,true,1)+" - ";
 						}
 						
 						nameYpos+=20;

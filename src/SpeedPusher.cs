@@ -11,7 +11,7 @@ public class SpeedPusher : MonoBehaviour {
 		cachedRigidbody = GetComponent<Rigidbody>();
 		if(RaceManager != null)
 		{
-			UI = (RaceUI)RaceManager.gameObject.GetComponent(typeof(RaceUI)) as RaceUI;
+			UI = RaceManager.gameObject.GetComponent(typeof(RaceUI)) as RaceUI;
 			Debug.Log("Retrieve RaceUI: " + UI);
 		}
 	}

@@ -39,8 +39,7 @@ namespace VELVADOR
             // Loaded again here because race events can arrive before this object's Awake.
             if (Database == null)
                 Database = (TorviMex.Racing.RaceGameDatabase)Resources.Load("RaceGameDatabase");
-            // The LevelConfig of the current race must be a LevelConfig, or the cast throws.
-            return ((TorviMex.Core.LevelConfig)Database.RaceInformation.LevelConfig).LevelName;
+            return Database.RaceInformation.LevelConfig.LevelName;
         }
 
         /* === events === */

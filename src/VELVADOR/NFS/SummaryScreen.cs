@@ -291,15 +291,13 @@ namespace VELVADOR.NFS
         {
             yield return new WaitForSeconds(DelayTime);
             float counter = 0f;
-            float fillAmount = 0f;
             while (counter < AnimateTime)
             {
                 counter += Time.deltaTime;
                 // Lerp clamps its factor to 0..1, so the fill grows as counter / AnimateTime. With
                 // AnimateTime 0.5, counter 0.25 gives 0.5. If AnimateTime is above 1 the fill
                 // stops at 1 / AnimateTime until the line after the loop.
-                fillAmount = Mathf.Lerp(0f, 1.0f / AnimateTime, counter);
-                star.fillAmount = fillAmount;
+                star.fillAmount = Mathf.Lerp(0f, 1.0f / AnimateTime, counter);
                 yield return null;
             }
             // The last frame can stop short of 1, so the star is forced full when the loop ends.

@@ -1,4 +1,3 @@
-using TorviMex.Core;
 using TorviMex.Racing;
 using UnityEngine;
 using UnityEngine.UI;
@@ -86,7 +85,7 @@ namespace VELVADOR.UI
             this.CheckState();
             if (this.LevelName != null)
             {
-                this.LevelName.text = ((LevelConfig)this.config).LevelName;
+                this.LevelName.text = this.config.LevelName;
             }
 
             this.CheckStars();
@@ -132,8 +131,7 @@ namespace VELVADOR.UI
             Database.RaceInformation.SetLevelConfig(this.config);
             Database.RaceInformation.SetSceneName(this.config.Group.SceneName);
 
-            PlayLevelEvent e = new PlayLevelEvent();
-            EventSystem.Instance.Raise(e);
+            EventSystem.Instance.Raise(new PlayLevelEvent());
         }
     }
 }

@@ -143,8 +143,7 @@ namespace WelbeVel.UI.Notifications
 				Texture2D tex = textures [i];
 				Image image = Images [i];
 				// The sprite covers the whole texture and is pivoted to match the image's rect.
-				Sprite sprite = Sprite.Create (tex, new Rect (0f, 0f, tex.width, tex.height), image.rectTransform.pivot);
-				image.sprite = sprite;
+				image.sprite = Sprite.Create (tex, new Rect (0f, 0f, tex.width, tex.height), image.rectTransform.pivot);
 			}
 		}
 
@@ -157,9 +156,7 @@ namespace WelbeVel.UI.Notifications
 			// Needs at least as many labels as messages; labels past the last message keep their
 			// text.
 			for (int i = 0; i < messages.Length; i++) {
-				string message = messages [i];
-				Text label = Labels [i];
-				label.text = message;
+				Labels [i].text = messages [i];
 			}
 		}		
 	}
