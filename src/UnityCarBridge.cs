@@ -46,7 +46,7 @@ public class UnityCarBridge : MonoBehaviour {
 		{
 			// Until both race flags are set, the velocity is zeroed every frame so the car holds
 			// its grid spot.
-			rb.velocity = new Vector3(0, 0, 0);
+			rb.velocity = Vector3.zero;
 		}
 	}
 }

@@ -54,10 +54,10 @@ namespace VELVADOR.NFS
                     switch (menu.CurrentMapState)
                     { 
                         case MainMenu.MapState.None:
-                            // From the bare map, back goes to panel 3; while a track is being
+                            // From the bare map, back goes to the quit panel; while a track is being
                             // chosen it closes the level selects; during car choice it does
                             // nothing.
-                            menu.SwitchPanel(3);
+                            menu.SwitchPanel(MainMenu.QUITINDEX);
                             break;
                         case MainMenu.MapState.ChooseTrack:
                             menu.DisableAllLevelSelects();
@@ -67,16 +67,16 @@ namespace VELVADOR.NFS
                     }
                     break;
                 case MainMenu.PanelType.GARAGE:
-                    menu.SwitchPanel(0);
+                    menu.SwitchPanel(MainMenu.MAPINDEX);
                     break;
                 case MainMenu.PanelType.OPTIONS:
-                    menu.SwitchPanel(0);
+                    menu.SwitchPanel(MainMenu.MAPINDEX);
                     break;
                 case MainMenu.PanelType.STORE:
-                    menu.SwitchPanel(0);
+                    menu.SwitchPanel(MainMenu.MAPINDEX);
                     break;
                 case MainMenu.PanelType.QUIT:
-                    menu.SwitchPanel(0);
+                    menu.SwitchPanel(MainMenu.MAPINDEX);
                     break;
             }
         }

@@ -141,32 +141,32 @@ namespace VELVADOR.NFS
                 case MainMenu.MAPINDEX:
                     CurrentPanel = MainMenu.PanelType.MAP;
                     DisableAllPanels();
-                    Panels[0].ShowPanel();
-                    ChangeBtnColor(0);
+                    Panels[MainMenu.MAPINDEX].ShowPanel();
+                    ChangeBtnColor(MainMenu.MAPINDEX);
                     break;
 
                 case MainMenu.GARAGEINDEX:
                     CurrentPanel = MainMenu.PanelType.GARAGE;
                     DisableAllLevelSelects();
                     DisableAllPanels();
-                    Panels[1].ShowPanel();
-                    ChangeBtnColor(1);
+                    Panels[MainMenu.GARAGEINDEX].ShowPanel();
+                    ChangeBtnColor(MainMenu.GARAGEINDEX);
                     break;
 
                 case MainMenu.STOREINDEX:
                     CurrentPanel = MainMenu.PanelType.STORE;
                     DisableAllLevelSelects();
                     DisableAllPanels();
-                    Panels[2].ShowPanel();
-                    ChangeBtnColor(2);                 
+                    Panels[MainMenu.STOREINDEX].ShowPanel();
+                    ChangeBtnColor(MainMenu.STOREINDEX);                 
                     break;
 
                 case MainMenu.OPTIONSINDEX:
                     CurrentPanel = MainMenu.PanelType.OPTIONS;
                     DisableAllLevelSelects();
                     DisableAllPanels();
-                    Panels[4].ShowPanel();
-                    ChangeBtnColor(4);
+                    Panels[MainMenu.OPTIONSINDEX].ShowPanel();
+                    ChangeBtnColor(MainMenu.OPTIONSINDEX);
                     break;
 
                 case MainMenu.QUITINDEX:
@@ -174,15 +174,15 @@ namespace VELVADOR.NFS
 
                     DisableAllLevelSelects();
                     DisableAllPanels();
-                    Panels[3].ShowPanel();
-                    ChangeBtnColor(3);
+                    Panels[MainMenu.QUITINDEX].ShowPanel();
+                    ChangeBtnColor(MainMenu.QUITINDEX);
                     break;
 
                 default:
                     CurrentPanel = MainMenu.PanelType.MAP;
                     DisableAllPanels();
-                    Panels[0].ShowPanel();
-                    ChangeBtnColor(0);
+                    Panels[MainMenu.MAPINDEX].ShowPanel();
+                    ChangeBtnColor(MainMenu.MAPINDEX);
                     break;
 
             }
@@ -203,8 +203,8 @@ namespace VELVADOR.NFS
             Panels[(int)MainMenu.PanelType.MAP].HidePanel();
             Panels[(int)MainMenu.PanelType.GARAGE].HidePanel();
             Panels[(int)MainMenu.PanelType.STORE].HidePanel();
-            Panels[3].HidePanel();
-            Panels[4].HidePanel();
+            Panels[MainMenu.QUITINDEX].HidePanel();
+            Panels[MainMenu.OPTIONSINDEX].HidePanel();
 
             ChangeAllBtnsColor();
         }
@@ -320,7 +320,7 @@ namespace VELVADOR.NFS
             // If no Track is selected go back to Map
             else if (Database.RaceInformation.SceneName == string.Empty || Database.RaceInformation.LevelConfig == null)
             { 
-                SwitchPanel(0);
+                SwitchPanel(MainMenu.MAPINDEX);
             }
         }
 

@@ -28,7 +28,7 @@ namespace VELVADOR.NFS
             // converted back to radians. For example, a target 100 units straight ahead with yaw 0
             // gives atan2(0,-100)=180°, so 180-270=-90°, which puts it at x=0, y=-100. At scale
             // 0.3 it is drawn 30 px above the centre, because GUI y grows downwards.
-            float angle = (((Mathf.Atan2(deltaX, deltaZ) * 57.29578f) - 270f) - this.centerObject.eulerAngles.y) * 0.017453292f;
+            float angle = (((Mathf.Atan2(deltaX, deltaZ) * Mathf.Rad2Deg) - 270f) - this.centerObject.eulerAngles.y) * Mathf.Deg2Rad;
             float x = distance * Mathf.Cos(angle);
             float y = distance * Mathf.Sin(angle);
             x *= this.mapScale;

@@ -82,7 +82,7 @@ public class MainMenu : WelbeVel.UI.BaseMenu {
         action.ID = 1;
 
         MetaData data = new MetaData();
-        data.StringType = "BottomBar";
+        data.StringType = AnimateBar.BottomBarName;
 
         action.Parameters = new MetaData[] { data };
 

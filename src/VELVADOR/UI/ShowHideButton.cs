@@ -49,11 +49,11 @@ namespace VELVADOR.UI
             // Any other string leaves the bar where it is.
             if (evt.Parameters[0].TypeFilled == UIValueType.String)
             {
-                if ((string)evt.Parameters[0].Value == "UpgradeBar")
+                if ((string)evt.Parameters[0].Value == AnimateBar.UpgradeBarName)
                 {
                     SwitchState(true);
                 }
-                else if ((string)evt.Parameters[0].Value == "BottomBar")
+                else if ((string)evt.Parameters[0].Value == AnimateBar.BottomBarName)
                 {
                     SwitchState(false);
                 }

@@ -81,7 +81,7 @@ namespace WelbeVel.GamerServices.DailyReward.Service
 			string buffer = "";
 			// DAYTIME_SERVER, when set, names the one host asked instead of the list.
 			string host = Environment.GetEnvironmentVariable("DAYTIME_SERVER");
-			for (int iii = 0; iii < 7; iii++)
+			for (int iii = 0; iii < servers.Length; iii++)
 			{
 				var client = new TcpClient();
 				try
