@@ -621,9 +621,9 @@ namespace VELVADOR.NFS
         /// The tween targets the GameObject, and values go only to onUpdateCallback. With a null
         /// callback nothing visible changes.
         /// </summary>
-        private void SetAlpha(GameObject target, float fromValue, float toValue, float fadeTime, float delay = 0f, LeanTweenType tweenType = LeanTweenType.notUsed, Action onCompleteCalbback = null, Action<float> onUpdateCallback = null)
+        private void SetAlpha(GameObject target, float fromValue, float toValue, float fadeTime, float delay = 0f, LeanTweenType tweenType = LeanTweenType.notUsed, Action onCompleteCallback = null, Action<float> onUpdateCallback = null)
         {
-            LeanTween.value(target, onUpdateCallback, fromValue, toValue, fadeTime).setDelay(delay).setEase(tweenType).setOnComplete(onCompleteCalbback);
+            LeanTween.value(target, onUpdateCallback, fromValue, toValue, fadeTime).setDelay(delay).setEase(tweenType).setOnComplete(onCompleteCallback);
         }
 
         public void ShowCanvas(CanvasGroup canvasGroup)

@@ -163,7 +163,7 @@ namespace VELVADOR.NFS
             LevelNameText.text = name;
         }
 
-        void SetPostionText(int pos)
+        void SetPositionText(int pos)
         {
             PositionText.text = string.Format("{0} {1}", "Postion:", pos.ToString());
         }
@@ -235,7 +235,7 @@ namespace VELVADOR.NFS
             }
             SetRewardAmount(pos, Database.RaceInformation.LevelConfig);
 
-            SetPostionText(pos);
+            SetPositionText(pos);
             SetTimeText(time);
         }
 
