@@ -121,9 +121,12 @@ namespace Game.Tests
         {
             Play(ToRace + "wait 10\n");
 
-            RubberBand[] unlimited = Racers().Select(r => r.GetComponent<RubberBand>()).Where(band => band != null && (band.inRange || !band.inFrontOfTarget)).ToArray();
-            Assert.NotEmpty(unlimited);
-            Assert.All(unlimited, band => Assert.Equal(Resources.Load<GameObject>("Opponents/AICar1").GetComponent<Rigidbody>().drag, band.GetComponent<Rigidbody>().drag));
+            // The player catches up with an AI car, which lets go of its limit once in range.
+            RubberBand band = Racers().Select(r => r.GetComponent<RubberBand>()).First(b => b != null);
+            Player().position = band.transform.position - band.transform.forward * 5f;
+            Wait(0.1f);
+            Assert.True(band.inRange);
+            Assert.Equal(Resources.Load<GameObject>("Opponents/AICar1").GetComponent<Rigidbody>().drag, band.GetComponent<Rigidbody>().drag);
         }
 
         [Fact]
