@@ -119,6 +119,8 @@ namespace Game.Tests
         [Fact]
         public void TheRubberBandLeavesTheCarsOwnDragUnlessFarAhead()
         {
+            // Every opponent is the driven AI car, which carries the rubber band.
+            Database.OpponentGenerator.Prefabs = new[] { Resources.Load<GameObject>("Opponents/AICar1") };
             Play(ToRace + "wait 10\n");
 
             // The player catches up with an AI car, which lets go of its limit once in range.
